@@ -518,6 +518,30 @@ namespace SplitTool
 			return string.Empty;
 		}
 
+		/// <summary>
+		/// Writes one item into <paramref name="dest"/> as <see cref="PstBucketWriter.AddMessageItem"/> does.
+		/// True only when written; counting, the trial cap and disposal stay with the caller.
+		/// </summary>
+		private bool TryLegacyFolderWrite(FolderInfo dest, object item, string pstRel, MessageInfo info)
+		{
+			if (dest == null || item == null) return false;
+			try
+			{
+				if (item is MapiContact || item is MapiCalendar || item is MapiTask || item is MapiNote || item is MapiJournal)
+					dest.AddMapiMessageItem(item as IMapiMessageItem);
+				else if (item is MapiMessage)
+					dest.AddMessage(item as MapiMessage);
+				else
+					return false;
+				return true;
+			}
+			catch (Exception ex)
+			{
+				RecordPstWriteFailure(ex, pstRel, info);
+				return false;
+			}
+		}
+
 		/// <summary>Destination <c>AddMessage</c> / <c>AddMapiMessageItem</c> failures (distinct from Extract).</summary>
 		private void RecordPstWriteFailure(Exception ex, string folderPath, MessageInfo info)
 		{

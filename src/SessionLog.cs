@@ -52,7 +52,7 @@ public static class SessionLog
 		Directory.CreateDirectory(ArchiveDirectory);
 	}
 
-	private static string JsonEscape(string s)
+	internal static string JsonEscape(string s)
 	{
 		if (string.IsNullOrEmpty(s))
 		{
