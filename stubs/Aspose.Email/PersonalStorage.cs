@@ -56,9 +56,11 @@ namespace Aspose.Email.Storage.Pst
 
         /// <summary>Stores open in this process, by full path, so two handles on one file see one content.</summary>
         private static readonly Dictionary<string, XDocument> Open = new Dictionary<string, XDocument>(StringComparer.Ordinal);
+        private static readonly Dictionary<string, int> Handles = new Dictionary<string, int>(StringComparer.Ordinal);
 
         private readonly string _path;
         internal readonly XDocument Doc;
+        private bool _disposed;
 
         private PersonalStorage(string path, XDocument doc)
         {
@@ -88,6 +90,7 @@ namespace Aspose.Email.Storage.Pst
                         if (item.Attribute("id") == null) item.SetAttributeValue("id", Guid.NewGuid().ToString("N"));
                     Open[full] = doc;
                 }
+                Handles[full] = (Handles.ContainsKey(full) ? Handles[full] : 0) + 1;
                 return new PersonalStorage(full, doc);
             }
         }
@@ -98,7 +101,7 @@ namespace Aspose.Email.Storage.Pst
             var doc = new XDocument(new XElement("mailbox",
                 new XElement("folder", new XAttribute("name", RootName), new XAttribute("class", ""))));
             var pst = new PersonalStorage(full, doc);
-            lock (Open) { Open[full] = doc; }
+            lock (Open) { Open[full] = doc; Handles[full] = (Handles.ContainsKey(full) ? Handles[full] : 0) + 1; }
             pst.Save();
             return pst;
         }
@@ -155,7 +158,14 @@ namespace Aspose.Email.Storage.Pst
 
         public void Dispose()
         {
-            lock (Open) { Open.Remove(_path); }
+            lock (Open)
+            {
+                if (_disposed || !Handles.ContainsKey(_path)) return;
+                _disposed = true;
+                if (--Handles[_path] > 0) return;
+                Handles.Remove(_path);
+                Open.Remove(_path);
+            }
         }
 
         internal static XElement WriteItem(MapiMessage m)
