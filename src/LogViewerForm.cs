@@ -53,7 +53,8 @@ internal sealed class LogViewerForm : Form
 		_btnClose.SetBounds(660, 444, 88, 26);
 		base.AcceptButton = _btnClose;
 		base.CancelButton = _btnClose;
-		base.Controls.Add(_txtLog);
+		// Close is added first so it takes the focus, rather than the text being shown selected.
 		base.Controls.Add(_btnClose);
+		base.Controls.Add(_txtLog);
 	}
 }
