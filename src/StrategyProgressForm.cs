@@ -79,12 +79,14 @@ internal sealed class StrategyProgressForm : Form
 		if (!base.IsDisposed)
 		{
 			// Close is queued on the UI thread. Once the form is disposed, calls do nothing.
+			// DialogResult ends the modal loop even while the trial notice has this form disabled
+			// (Mono ignores Close on a disabled form).
 			if (base.InvokeRequired)
 			{
 				BeginInvoke(new System.Action(SafeClose));
 			}
 			else
-				Close();
+				DialogResult = DialogResult.OK;
 		}
 	}
 }
