@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 
@@ -381,8 +382,8 @@ namespace SplitTool.Engine
 				for (int i = 0; i < sample.Count; i++)
 				{
 					// Domain tokens are compared whole against the part after the last '@', so
-					// "sub.example.com" does not match "example.com", and a token written as
-					// "@example.com" never matches.
+					// "sub.example.com" does not match "example.com"; "@example.com" (the form's
+					// hint) matches like "example.com".
 					if (DomainMatches(sample[i], domains))
 						matches++;
 				}
@@ -571,7 +572,15 @@ namespace SplitTool.Engine
 			if (mode == "Advanced")
 			{
 				string t = (StaticClass.SearchFilterAdvancedText ?? string.Empty).Trim();
-				return t.Length > 0 && MailContainsToken(mail, t);
+				// Each AND/OR term is tried on its own with its "field:" prefix dropped, OR-ed like
+				// the basic criteria, so "subject:invoice AND from:x" is not one literal token.
+				foreach (string term in Regex.Split(t, @"\s+(?:AND|OR)\s+", RegexOptions.IgnoreCase))
+				{
+					string v = term.Substring(term.IndexOf(':') + 1).Trim();
+					if (v.Length > 0 && MailContainsToken(mail, v))
+						return true;
+				}
+				return false;
 			}
 
 			if (!string.IsNullOrWhiteSpace(StaticClass.SearchFilterSubjectContains) && ContainsInsensitive(mail.Subject, StaticClass.SearchFilterSubjectContains))
@@ -694,7 +703,7 @@ namespace SplitTool.Engine
 			for (int i = 0; i < addrs.Count; i++)
 			{
 				string dom = ExtractDomain(addrs[i]);
-				if (!string.IsNullOrEmpty(dom) && domains.Contains(dom))
+				if (!string.IsNullOrEmpty(dom) && (domains.Contains(dom) || domains.Contains("@" + dom)))
 					return true;
 			}
 			return false;
