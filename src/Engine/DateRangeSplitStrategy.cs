@@ -117,7 +117,7 @@ namespace SplitTool.Engine
                     {
                         // Quarter from month: May (5) gives (4 / 3) + 1 = 2, so "Q2".
                         var qw = ((d.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d.Year, qw), "date_range", 80);
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, qw), "date_range", 80);
                     }
 
                     // Weeks start on Monday, and week 1 is the first with at least four days in
@@ -128,7 +128,7 @@ namespace SplitTool.Engine
                     if (naming == "QuarterYear")
                     {
                         var q = ((d.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d.Year, q), "date_range", 80);
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, q), "date_range", 80);
                     }
 
                     return BucketNameHelper.NormalizeBucketName(d.ToString("yyyy_MM", CultureInfo.InvariantCulture), "date_range", 80);
@@ -140,7 +140,7 @@ namespace SplitTool.Engine
                         return BucketNameHelper.NormalizeBucketName(d.ToString("yyyy_MM", CultureInfo.InvariantCulture), "date_range", 80);
                     }
 
-                    return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d.Year, q), "date_range", 80);
+                    return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, q), "date_range", 80);
                 }
                 case "Custom":
                 {
@@ -163,7 +163,7 @@ namespace SplitTool.Engine
                     if (naming == "QuarterYear")
                     {
                         var q0 = ((periodStart.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", periodStart.Year, q0), "date_range", 80);
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", periodStart, q0), "date_range", 80);
                     }
 
                     return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy_MM_dd}_+{1}d", periodStart, n), "date_range", 80);
@@ -178,7 +178,7 @@ namespace SplitTool.Engine
                     if (naming == "QuarterYear")
                     {
                         var q = ((d.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d.Year, q), "date_range", 80);
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, q), "date_range", 80);
                     }
 
                     return BucketNameHelper.NormalizeBucketName(d.ToString("yyyy_MM_dd", CultureInfo.InvariantCulture), "date_range", 80);
