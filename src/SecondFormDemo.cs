@@ -350,12 +350,15 @@ namespace SplitTool
 
 		/// <summary>
 		/// Call after the worker has successfully added one item to a target folder.
-		/// Increments the successful-export counter and registers the copy with the trial counter.
+		/// Increments the successful-export counter and registers the copy with the trial counter;
+		/// the copy that reaches the trial cap shows the one-time trial notice.
 		/// </summary>
 		private void LegacyRecordSuccessfulExport()
 		{
 			_legacyItemsExported++;
 			Program.DemoRegisterSuccessfulItemCopy();
+			if (Program.DemoSplitCapReached())
+				Program.NotifyDemoExportCapReached(null);
 		}
 
 		private void LegacyBucketInc(string bucketKey)
