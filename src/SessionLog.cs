@@ -521,11 +521,12 @@ public static class SessionLog
 			num = 0.0;
 		}
 		// Missing counters fall back: items seen is processed plus skipped plus failed, items
-		// exported is processed, and folders is 0.
+		// exported is processed, and folders is 0. Items seen already hold the skipped and failed
+		// items, so they are the total.
 		long num2 = (summary.ItemsSeen.HasValue ? summary.ItemsSeen.Value : (summary.Processed + summary.Skipped + summary.Failed));
 		long num3 = (summary.ItemsExported.HasValue ? summary.ItemsExported.Value : summary.Processed);
 		long num4 = (summary.FoldersProcessed.HasValue ? summary.FoldersProcessed.Value : 0);
-		long num5 = num2 + summary.Failed + summary.Skipped;
+		long num5 = num2;
 		StringBuilder stringBuilder = new StringBuilder(640);
 		stringBuilder.Append("{\"time\":\"").Append(utcNow.ToString("o")).Append('"');
 		stringBuilder.Append(",\"level\":\"").Append(summary.Success ? "INFO" : "ERROR").Append('"');
