@@ -29,6 +29,7 @@ namespace SplitTool.Tests
             StaticClass.SplitFileSize = 0;
             StaticClass.ItemTypeIncludeEmails = StaticClass.ItemTypeIncludeContacts = StaticClass.ItemTypeIncludeCalendar = true;
             StaticClass.ItemTypeIncludeTasks = StaticClass.ItemTypeIncludeNotes = StaticClass.ItemTypeIncludeJournal = true;
+            try { Directory.Delete(_dir, true); } catch { }
         }
 
         private string Mailbox(string name, string folders)
