@@ -294,8 +294,8 @@ namespace SplitTool
         }
 
         /// <summary>
-        /// Loading a file clears the previous filter, the grid rows and the arrAllFolders list
-        /// before reading the new file.
+        /// Loading a file clears the previous filter, the grid rows and the arrAllFolders and
+        /// arrNoEmptyFolders lists before reading the new file.
         /// </summary>
         private void FillDropDown(string FileName)
         {
@@ -304,6 +304,7 @@ namespace SplitTool
                 StaticClass.ClearIncludedFolderFilter();
                 dt.Clear();
                 StaticClass.arrAllFolders.Clear();
+                StaticClass.arrNoEmptyFolders.Clear();
                 PersonalStorage pstfile = PersonalStorage.FromFile(FileName);
                 Aspose.Email.Storage.Pst.FolderInfoCollection fcollection = pstfile.RootFolder.GetSubFolders();
                 drpFolder.Items.Clear();

@@ -177,7 +177,7 @@ namespace SplitTool
 						else if (rdIgnoreContactsDate.Checked)
 							StaticClass.ContactsAddedType = "Ignore";
 					}
-					if (chkIgnoreDeletedYear.Checked)
+					if (SplitYearType == "YEAR" ? chkIgnoreDeletedYear.Checked : chkIgnoreDeletedDate.Checked)
 						IsIgnoreDeletedYear = true;
 					exportthread = new Thread(new ThreadStart(SplitByYear));
 					exportthread.Start();
@@ -2730,6 +2730,7 @@ namespace SplitTool
 						lblMess.Text = "PST files will get created at the selected location. Contacts can't be split based on date. So, select any of the following option.";
 						pnlYear.Location = new Point(258, 180);
 						pnlYear.Visible = true;
+						SplitYearType = "YEAR";
 					}
 					else
 					{
