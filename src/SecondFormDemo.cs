@@ -1730,10 +1730,11 @@ namespace SplitTool
 					for (int ze = 0; ze < drhs.Count; ze++)
 					{
 						var drh = drhs[ze];
-						BumpLegacyItemSeen();
+						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
+							BumpLegacyItemSeen();
 						string _yrFolderContainer = SourceFolder.ContainerClass;
-						// Contact folders are left empty here. SplitFolderYearOnlyContacts handles
-						// them once all folders are done.
+						// Contact folders are left empty here (and not counted). SplitFolderYearOnlyContacts
+						// handles and counts them once all folders are done.
 						if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Contact"))
 						{
 						}
@@ -1757,6 +1758,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfoappointment ?? (pinfoappointment = (PSTName p) => p.year == yearapp));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1805,6 +1807,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfotask ?? (pinfotask = (PSTName p) => p.year == yeart));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1851,6 +1854,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfonPote ?? (pinfonPote = (PSTName p) => p.year == year));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1897,6 +1901,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfoJo ?? (pinfoJo = (PSTName p) => p.year == year));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -2749,7 +2754,7 @@ namespace SplitTool
 							SplitYearType = "DATE";
 							pnlDate.Visible = true;
 
-							pnlYear.Location = new Point(258, 216);
+							pnlDate.Location = new Point(258, 216);
 						}
 						else
 						{
