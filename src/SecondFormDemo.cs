@@ -883,7 +883,7 @@ namespace SplitTool
 
 				#region create new pst folders
 
-				string pstPrefix = Program.isDemo ? "Pst Storage-trial-" : "Pst Storage-";
+				string pstPrefix = Program.isDemo ? "Pst Storage_trial-" : "Pst Storage-";
 				 //add random to avoid duplicate file issue
 				string toPST = StaticClass.TargetLocation + "\\" + pstPrefix + BucketNameHelper.NormalizeBucketName(Folder.DisplayName, "Folder", 120).Trim() + "-" + Guid.NewGuid().ToString().Substring(0, 3) + ".pst";
 				
