@@ -3145,9 +3145,9 @@ namespace SplitTool
 				_legacySplitStartUtc = DateTime.UtcNow;
 				Frompst = PersonalStorage.FromFile(StaticClass.SourceFileName);
 				StartNewSizeOutputPart();
-				FolderInfo IPMsubtree = null;
 				foreach (FolderInfo folder in Frompst.RootFolder.GetSubFolders())
 				{
+					FolderInfo IPMsubtree = null;
 					// Shortcut folders are skipped by exact class or by a name containing
 					// "shortcuts".
 					if (folder.ContainerClass == "IPF.Shortcut" || folder.DisplayName.ToLower().Contains("shortcuts"))

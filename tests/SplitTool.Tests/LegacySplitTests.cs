@@ -87,7 +87,8 @@ namespace SplitTool.Tests
         {
             // Each 3 MB attachment is written as 4 MB of base64: the part reaches 5 MB after two.
             Mailbox(Folder("Inbox", "IPF.Note", Mail("a", "2023-01-01", 3 << 20),
-                Folder("Work", "IPF.Note", Mail("b", "2024-01-01", 3 << 20), Mail("c", "2025-01-01"))));
+                Folder("Work", "IPF.Note", Mail("b", "2024-01-01", 3 << 20), Mail("c", "2025-01-01"))),
+                Folder("Calendar", "IPF.Appointment", Folder("Holidays", "IPF.Appointment", Item("IPM.Appointment", "h"))));
             StaticClass.SplitType = "Size";
             StaticClass.SplitFileSize = 5L << 20;
 
@@ -99,7 +100,9 @@ namespace SplitTool.Tests
             XElement second = parts.Select(Root).Single(p => Subjects(Sub(p, "Inbox")).Length == 0);
             Assert.Equal(new[] { "b" }, Subjects(Sub(first, "Inbox\\Work")));
             Assert.Equal(new[] { "c" }, Subjects(Sub(second, "Inbox\\Work")));
-            Assert.Equal(3, Report("itemsExported"));
+            Assert.Equal(new[] { "h" }, Subjects(Sub(second, "Calendar")));
+            Assert.Empty(Subjects(Sub(second, "Calendar\\Holidays")));
+            Assert.Equal(4, Report("itemsExported"));
         }
 
         [Fact]
