@@ -2303,7 +2303,7 @@ namespace SplitTool
 								{
 									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
 								}
-								try { TargetPST.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
+								try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 							}
 							else if (StaticClass.ContactsAddedType == "All")
 							{
@@ -2340,7 +2340,7 @@ namespace SplitTool
 									{
 										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
 									}
-									try { TargetPST.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
+									try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 								}
 							}
 
