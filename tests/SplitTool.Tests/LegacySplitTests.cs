@@ -39,14 +39,14 @@ namespace SplitTool.Tests
 
         public void Dispose()
         {
+            StaticClass.ClearIncludedFolderFilter();
             try { Directory.Delete(_dir, true); } catch { }
         }
 
         private string Out => Path.Combine(_dir, "out");
 
         private static string Mail(string subject, string date, int fill = 0) =>
-            "<item class=\"IPM.Note\"><prop name=\"Subject\">" + subject + "</prop>" +
-            (date == null ? "" : "<prop name=\"DeliveryTime\">" + date + "T10:00:00</prop>") +
+            "<item class=\"IPM.Note\"><prop name=\"Subject\">" + subject + "</prop><prop name=\"DeliveryTime\">" + date + "T10:00:00</prop>" +
             (fill > 0 ? "<attachment name=\"a.bin\" fill=\"" + fill + "\" />" : "") + "</item>";
 
         private static string Item(string cls, string subject, string extra = "") =>
