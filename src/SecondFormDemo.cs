@@ -177,7 +177,7 @@ namespace SplitTool
 						else if (rdIgnoreContactsDate.Checked)
 							StaticClass.ContactsAddedType = "Ignore";
 					}
-					if (chkIgnoreDeletedYear.Checked)
+					if (SplitYearType == "YEAR" ? chkIgnoreDeletedYear.Checked : chkIgnoreDeletedDate.Checked)
 						IsIgnoreDeletedYear = true;
 					exportthread = new Thread(new ThreadStart(SplitByYear));
 					exportthread.Start();
@@ -886,7 +886,7 @@ namespace SplitTool
 
 				#region create new pst folders
 
-				string pstPrefix = Program.isDemo ? "Pst Storage-trial-" : "Pst Storage-";
+				string pstPrefix = Program.isDemo ? "Pst Storage_trial-" : "Pst Storage-";
 				 //add random to avoid duplicate file issue
 				string toPST = StaticClass.TargetLocation + "\\" + pstPrefix + BucketNameHelper.NormalizeBucketName(Folder.DisplayName, "Folder", 120).Trim() + "-" + Guid.NewGuid().ToString().Substring(0, 3) + ".pst";
 				
@@ -1733,10 +1733,11 @@ namespace SplitTool
 					for (int ze = 0; ze < drhs.Count; ze++)
 					{
 						var drh = drhs[ze];
-						BumpLegacyItemSeen();
+						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
+							BumpLegacyItemSeen();
 						string _yrFolderContainer = SourceFolder.ContainerClass;
-						// Contact folders are left empty here. SplitFolderYearOnlyContacts handles
-						// them once all folders are done.
+						// Contact folders are left empty here (and not counted). SplitFolderYearOnlyContacts
+						// handles and counts them once all folders are done.
 						if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Contact"))
 						{
 						}
@@ -1760,6 +1761,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfoappointment ?? (pinfoappointment = (PSTName p) => p.year == yearapp));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1808,6 +1810,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfotask ?? (pinfotask = (PSTName p) => p.year == yeart));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1854,6 +1857,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfonPote ?? (pinfonPote = (PSTName p) => p.year == year));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -1900,6 +1904,7 @@ namespace SplitTool
 									try
 									{
 										PSTName tmpPST = listPst.Find(pinfoJo ?? (pinfoJo = (PSTName p) => p.year == year));
+										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
@@ -2301,7 +2306,7 @@ namespace SplitTool
 								{
 									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
 								}
-								try { TargetPST.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
+								try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 							}
 							else if (StaticClass.ContactsAddedType == "All")
 							{
@@ -2338,7 +2343,7 @@ namespace SplitTool
 									{
 										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
 									}
-									try { TargetPST.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
+									try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 								}
 							}
 
@@ -2733,6 +2738,7 @@ namespace SplitTool
 						lblMess.Text = "PST files will get created at the selected location. Contacts can't be split based on date. So, select any of the following option.";
 						pnlYear.Location = new Point(258, 180);
 						pnlYear.Visible = true;
+						SplitYearType = "YEAR";
 					}
 					else
 					{
@@ -2751,7 +2757,7 @@ namespace SplitTool
 							SplitYearType = "DATE";
 							pnlDate.Visible = true;
 
-							pnlYear.Location = new Point(258, 216);
+							pnlDate.Location = new Point(258, 216);
 						}
 						else
 						{
@@ -3142,9 +3148,9 @@ namespace SplitTool
 				_legacySplitStartUtc = DateTime.UtcNow;
 				Frompst = PersonalStorage.FromFile(StaticClass.SourceFileName);
 				StartNewSizeOutputPart();
-				FolderInfo IPMsubtree = null;
 				foreach (FolderInfo folder in Frompst.RootFolder.GetSubFolders())
 				{
+					FolderInfo IPMsubtree = null;
 					// Shortcut folders are skipped by exact class or by a name containing
 					// "shortcuts".
 					if (folder.ContainerClass == "IPF.Shortcut" || folder.DisplayName.ToLower().Contains("shortcuts"))
