@@ -100,12 +100,12 @@ namespace SplitTool
                     f = Application.OpenForms[0];
                 }
 
-                // From a worker thread the dialog is shown with Invoke, so the caller waits until it
-                // is closed: under Mono a split window that closes while the notice is still open
-                // stays open. If invoking throws, the catch shows it on the current thread.
+                // From a worker thread the dialog is posted with BeginInvoke and the caller
+                // continues without waiting; if posting throws, the catch shows it on the current
+                // thread.
                 if (f != null && f.InvokeRequired)
                 {
-                    f.Invoke(new MethodInvoker(() =>
+                    f.BeginInvoke(new MethodInvoker(() =>
                     {
                         ShowDemoCapDialogCore(owner, msg);
                     }));

@@ -226,7 +226,9 @@ namespace SplitTool
 			}
 			catch { }
 
-			try { Close(); } catch { }
+			// DialogResult ends the modal loop even while the trial notice has this form disabled
+			// (Mono ignores Close on a disabled form).
+			try { DialogResult = DialogResult.OK; } catch { }
 		}
 
 		private void QueueReturnToOwnerForm()

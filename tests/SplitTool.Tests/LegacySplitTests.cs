@@ -16,7 +16,7 @@ namespace SplitTool.Tests
     /// Size, folder and year splits through SecondFormDemo's own code. The form is created and
     /// disposed without being shown: its completion message box (MessageBox.Show(this, ...)) then
     /// throws ObjectDisposedException, which the split's own catch takes, instead of opening a
-    /// modal dialog. Runs below 10 exported items in the size split, whose trial notice is modal.
+    /// modal dialog. The trial notice (also modal) is closed by a timer on the test thread.
     /// </summary>
     public class LegacySplitTests : IDisposable
     {
@@ -66,6 +66,26 @@ namespace SplitTool.Tests
         private void Set(string field, object value) => typeof(SecondFormDemo).GetField(field, Any).SetValue(_form, value);
 
         private object Call(string method, params object[] args) => typeof(SecondFormDemo).GetMethod(method, Any).Invoke(_form, args);
+
+        /// <summary>Runs a split on this thread, closing each trial notice it opens; gives how many opened.</summary>
+        private int CallClosingTrialNotice(string method)
+        {
+            int shown = 0;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Trial limit reached").ToList())
+                    {
+                        shown++;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                Call(method);
+            }
+            return shown;
+        }
 
         private T Control<T>(string field) => (T)typeof(SecondFormDemo).GetField(field, Any).GetValue(_form);
 
@@ -117,7 +137,7 @@ namespace SplitTool.Tests
             StaticClass.arrAllFolders.AddRange(new[] { "Inbox", "Deleted Items", "Contacts" });
             Set("IsIgnoreDeleted", true);
 
-            Call("SplitByFolderALL");
+            Assert.Equal(1, CallClosingTrialNotice("SplitByFolderALL"));
 
             string[] files = Outputs("*.pst");
             Assert.Equal(2, files.Length);
