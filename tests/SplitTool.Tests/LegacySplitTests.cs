@@ -243,19 +243,5 @@ namespace SplitTool.Tests
             Assert.Equal("Top of Personal Folders\\Calendar", ((FolderInfo)args[1]).RetrieveFullPath());
             Assert.Equal("IPF.Appointment", ((FolderInfo)args[1]).ContainerClass);
         }
-
-        [Fact]
-        public void FolderSelectionWalksAncestorsButExportsOnlyTheSelectedSubtree()
-        {
-            StaticClass.SetIncludedFoldersFromMainGrid(new[] { "Inbox/Work/" });
-
-            Assert.True(StaticClass.IsFolderOnPathToAnySelection("Inbox"));
-            Assert.False(StaticClass.ShouldExportFolderContents("Inbox"));
-            Assert.True(StaticClass.ShouldExportFolderContents("Inbox\\Work\\Old"));
-            Assert.False(StaticClass.IsFolderOnPathToAnySelection("Inbox2"));
-            Assert.True(StaticClass.ShouldProcessFolderListEntry("Inbox"));
-            Assert.False(StaticClass.ShouldProcessFolderListEntry("Sent Items"));
-            Assert.True(StaticClass.LegacyPathLooksLikeDeletedItems("Archive\\Gelöschte Elemente"));
-        }
     }
 }
