@@ -14,11 +14,11 @@ using Xunit;
 
 namespace SplitTool.Tests
 {
-    public class Issue4Tests
+    public class ReportLogAndDialogTests
     {
         private static string NewTempDir()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "issue4_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "report_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
         }
