@@ -299,13 +299,14 @@ namespace SplitTool
         /// </summary>
         private void FillDropDown(string FileName)
         {
+            PersonalStorage pstfile = null;
             try
             {
                 StaticClass.ClearIncludedFolderFilter();
                 dt.Clear();
                 StaticClass.arrAllFolders.Clear();
                 StaticClass.arrNoEmptyFolders.Clear();
-                PersonalStorage pstfile = PersonalStorage.FromFile(FileName);
+                pstfile = PersonalStorage.FromFile(FileName);
                 Aspose.Email.Storage.Pst.FolderInfoCollection fcollection = pstfile.RootFolder.GetSubFolders();
                 drpFolder.Items.Clear();
                 drpFolder.Items.Add("All Folders");
@@ -347,7 +348,14 @@ namespace SplitTool
                 pstfile.Dispose();
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (pstfile != null) pstfile.Dispose();
+                // A cancelled Browse passes an empty name; only a chosen file that cannot be read
+                // is reported.
+                if (FileName != string.Empty)
+                    MessageBox.Show("Unable to read the selected file. " + ex.Message);
+            }
         }
 
 
@@ -355,7 +363,8 @@ namespace SplitTool
         {
             try
             {
-                folderBrowserDialog1.ShowDialog();
+                if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+                    Program.outputDirectory = folderBrowserDialog1.SelectedPath;
             }
             catch
             {
@@ -638,9 +647,11 @@ namespace SplitTool
                 else
                 {
                     // Size, Folder and Year splits all continue in this form.
-                    SecondFormDemo SP_Form = new SecondFormDemo();
-                    Hide();
-                    SP_Form.ShowDialog(this);
+                    using (SecondFormDemo SP_Form = new SecondFormDemo())
+                    {
+                        Hide();
+                        SP_Form.ShowDialog(this);
+                    }
 
                     Show();
                     Activate();

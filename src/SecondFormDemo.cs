@@ -867,6 +867,7 @@ namespace SplitTool
 		/// </summary>
 		public int SplitPSTFolder(string SourceFile,string TargetFolder)//select all
 		{
+			PersonalStorage FromPST = null;
 			try
 			{
 				string sourceFile = SourceFile.ToString();
@@ -876,7 +877,7 @@ namespace SplitTool
 					return 2;
 				}
 
-				PersonalStorage FromPST = PersonalStorage.FromFile(sourceFile);
+				FromPST = PersonalStorage.FromFile(sourceFile);
 
 				FolderInfo Folder = FromPST.RootFolder.GetSubFolder(StaticClass.SelectedFolder);
 				if (Folder == null)
@@ -925,6 +926,7 @@ namespace SplitTool
 			catch (Exception exe)
 			{
 				LogSplitPhaseFailure(exe, "SplitPSTFolder", StaticClass.SelectedFolder ?? string.Empty);
+				try { FromPST?.Dispose(); } catch { }
 				return 0;
 			}
 		}
@@ -1145,7 +1147,7 @@ namespace SplitTool
 			}
 			catch (Exception exe)
 			{
-				try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { }
+				RecordStructuralFailure(exe, "SplitFolderManualWD", SourceFolder.DisplayName ?? string.Empty);
 			}
 		}
 
@@ -1652,13 +1654,14 @@ namespace SplitTool
 
 		public int SplitPSTFolderYear(string SourceFile, string FName)//select all
 		{
+			PersonalStorage FromPST = null;
 			try
 			{
 				// This branch does not check the file extension. It returns 1 even when no
 				// contacts folder is found.
 				if (FName == "Contacts")
 				{
-					PersonalStorage FromPST = PersonalStorage.FromFile(SourceFile);
+					FromPST = PersonalStorage.FromFile(SourceFile);
 					FolderInfo Folder = FindDefaultContactsFolder(FromPST.RootFolder);
 					if (Folder != null)
 						SplitFolderYearOnlyContacts(SourceFile, Folder, FromPST, 2);
@@ -1674,7 +1677,7 @@ namespace SplitTool
 						return 2;
 					}
 
-					PersonalStorage FromPST = PersonalStorage.FromFile(sourceFile);
+					FromPST = PersonalStorage.FromFile(sourceFile);
 					FolderInfo Folder = FromPST.RootFolder.GetSubFolder(StaticClass.SelectedFolder);
 					if (Folder == null)
 					{
@@ -1693,6 +1696,7 @@ namespace SplitTool
 			catch (Exception exe)
 			{
 				LogSplitPhaseFailure(exe, "SplitPSTFolderYear", (StaticClass.SelectedFolder ?? string.Empty) + "|" + (FName ?? string.Empty));
+				try { FromPST?.Dispose(); } catch { }
 				return 0;
 			}
 		}
@@ -2025,7 +2029,7 @@ namespace SplitTool
 			}
 			catch (Exception exe)
 			{
-				try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { }
+				RecordStructuralFailure(exe, "SplitFolderYear", SourceFolder.DisplayName ?? string.Empty);
 			}
 		}
 
@@ -2077,6 +2081,7 @@ namespace SplitTool
 					catch (Exception exec)
 					{
 						RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+						continue;
 					}
 
 					if (Year > 0)
@@ -2187,7 +2192,7 @@ namespace SplitTool
 					}
 					catch (Exception eve)
 					{
-						try { mySB.AppendLine(eve.ToString()); PersistSplitScratchToDisk(); } catch { }
+						RecordItemFailure(eve, "YearTarget", pstRel, LegacyFormatEntryId(drh));
 					}
 					try
 					{
@@ -3432,6 +3437,8 @@ namespace SplitTool
 			catch (Exception eef)
 			{
 				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { Frompst?.Dispose(); } catch { }
+				try { Topst?.Dispose(); } catch { }
 				try
 				{
 					SessionLog.Error("Size split failed.", eef, "SplitComplete");

@@ -74,6 +74,18 @@ internal sealed class StrategyProgressForm : Form
 		}
 	}
 
+	/// <summary>
+	/// The close box does not end the dialog while the split runs: only SafeClose, which sets
+	/// DialogResult OK when the worker is done, does. Closing otherwise would dispose the dialog
+	/// and leave the caller waiting on the worker with nothing shown.
+	/// </summary>
+	protected override void OnFormClosing(FormClosingEventArgs e)
+	{
+		if (e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK)
+			e.Cancel = true;
+		base.OnFormClosing(e);
+	}
+
 	public void SafeClose()
 	{
 		if (!base.IsDisposed)

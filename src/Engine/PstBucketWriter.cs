@@ -330,7 +330,10 @@ namespace SplitTool.Engine
 
         private void TouchLru(string bucketKey)
         {
-            LinkedListNode<string> node = _lru.Find(bucketKey);
+            // Keys compare ignoring case, as in _open.
+            LinkedListNode<string> node = _lru.First;
+            while (node != null && !string.Equals(node.Value, bucketKey, StringComparison.OrdinalIgnoreCase))
+                node = node.Next;
             if (node != null)
             {
                 _lru.Remove(node);

@@ -234,9 +234,9 @@ namespace SplitTool.Engine
         }
 
         /// <summary>
-        /// Reads messages in pages of 200. A throwing GetContents ends this folder without an error
-        /// count. A short or empty page marks the last one, so 450 items are read at offsets 0, 200
-        /// and 400, and the last page holds 50.
+        /// Reads messages in pages of 200. A throwing GetContents ends this folder with one error
+        /// counted and logged. A short or empty page marks the last one, so 450 items are read at
+        /// offsets 0, 200 and 400, and the last page holds 50.
         /// </summary>
         private void ProcessMessagesInFolder(
             FolderInfo folder,
@@ -259,8 +259,10 @@ namespace SplitTool.Engine
                 {
                     page = folder.GetContents(offset, pageSize);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    result.Failed++;
+                    LogStrategyItemFailure(ex, folderPath, null);
                     break;
                 }
 

@@ -178,7 +178,9 @@ namespace SplitTool.Tests
         [Fact]
         public void OneYearRangeRunsThroughTheDatePanelAndSkipsOtherYears()
         {
-            Mailbox(Folder("Inbox", "IPF.Note", Mail("m23", "2023-05-01"), Mail("m24", "2024-05-01")),
+            // The subfolder's mail cannot be read (its attachment is damaged): one failure, not a skip too.
+            Mailbox(Folder("Inbox", "IPF.Note", Mail("m23", "2023-05-01"), Mail("m24", "2024-05-01"),
+                    Folder("Old", "IPF.Note", Item("IPM.Note", "bad", "<attachment name=\"a.bin\" fill=\"x\" />"))),
                 Folder("Deleted Items", "IPF.Note", Mail("d24", "2024-05-01")),
                 Folder("Contacts", "IPF.Contact", Item("IPM.Contact", "Alice")),
                 Folder("Calendar", "IPF.Appointment", Item("IPM.Appointment", "c25", "<prop name=\"StartDate\">2025-02-02T10:00:00</prop>")));
@@ -198,7 +200,7 @@ namespace SplitTool.Tests
             Assert.Equal(new[] { "Inbox" }, only.Elements("folder").Select(f => (string)f.Attribute("name")));
             Assert.Equal(new[] { "m24" }, Subjects(Sub(only, "Inbox")));
             Assert.Equal(2, Report("skipped"));
-            Assert.Equal(0, Report("failed"));
+            Assert.Equal(1, Report("failed"));
         }
 
         [Fact]

@@ -86,8 +86,12 @@ namespace SplitTool.Tests
             string broken = Path.Combine(_dir, "broken.pst");
             File.WriteAllText(broken, "not a mailbox");
             using (MainForm form = new MainForm())
+            using (var timer = new Timer { Interval = 100 })
             {
                 Call(form, "FillDropDown", SampleMailbox());
+                // The message telling that the file cannot be read is closed.
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form).ToList().ForEach(f => f.Close());
+                timer.Start();
                 Call(form, "FillDropDown", broken);
 
                 Assert.Empty(Field<DataTable>(form, "dt").Rows);

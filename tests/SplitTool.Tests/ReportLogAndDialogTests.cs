@@ -128,6 +128,23 @@ namespace SplitTool.Tests
             }
         }
 
+        [Fact]
+        public void TheProgressDialogIgnoresItsCloseBoxUntilTheSplitEnds()
+        {
+            using (var progress = new StrategyProgressForm())
+            {
+                bool stayedOpen = false;
+                progress.Shown += delegate
+                {
+                    progress.Close();
+                    stayedOpen = progress.Visible;
+                    progress.SafeClose();
+                };
+                progress.ShowDialog();
+                Assert.True(stayedOpen);
+            }
+        }
+
         private static bool LegacyWrite(SecondFormDemo form, FolderInfo dest, object item)
         {
             MethodInfo m = typeof(SecondFormDemo).GetMethod("TryLegacyFolderWrite", BindingFlags.NonPublic | BindingFlags.Instance);
