@@ -58,36 +58,36 @@ public static class SessionLog
 		{
 			return string.Empty;
 		}
-		StringBuilder stringBuilder = new StringBuilder(s.Length + 16);
+		StringBuilder sb = new StringBuilder(s.Length + 16);
 		foreach (char c in s)
 		{
 			switch (c)
 			{
 			case '\\':
-				stringBuilder.Append("\\\\");
+				sb.Append("\\\\");
 				break;
 			case '"':
-				stringBuilder.Append("\\\"");
+				sb.Append("\\\"");
 				break;
 			case '\n':
-				stringBuilder.Append("\\n");
+				sb.Append("\\n");
 				break;
 			case '\r':
 				break;
 			case '\t':
-				stringBuilder.Append("\\t");
+				sb.Append("\\t");
 				break;
 			default:
 				if (c < ' ')
 				{
-					stringBuilder.AppendFormat("\\u{0:X4}", (int)c);
+					sb.AppendFormat("\\u{0:X4}", (int)c);
 				}
 				else
-					stringBuilder.Append(c);
+					sb.Append(c);
 				break;
 			}
 		}
-		return stringBuilder.ToString();
+		return sb.ToString();
 	}
 
 	private static string GetAppVersion()
@@ -139,20 +139,20 @@ public static class SessionLog
 	/// </summary>
 	private static void WriteEvent(string level, string eventName, string message, IDictionary<string, string> extra = null)
 	{
-		StringBuilder stringBuilder = new StringBuilder(256);
-		stringBuilder.Append("{\"time\":\"").Append(DateTime.UtcNow.ToString("o")).Append('"');
-		stringBuilder.Append(",\"level\":\"").Append(JsonEscape(level)).Append('"');
+		StringBuilder sb = new StringBuilder(256);
+		sb.Append("{\"time\":\"").Append(DateTime.UtcNow.ToString("o")).Append('"');
+		sb.Append(",\"level\":\"").Append(JsonEscape(level)).Append('"');
 		if (!string.IsNullOrEmpty(eventName))
 		{
-			stringBuilder.Append(",\"event\":\"").Append(JsonEscape(eventName)).Append('"');
+			sb.Append(",\"event\":\"").Append(JsonEscape(eventName)).Append('"');
 		}
 		if (!string.IsNullOrEmpty(_sessionId))
 		{
-			stringBuilder.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
+			sb.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
 		}
 		if (!string.IsNullOrEmpty(message))
 		{
-			stringBuilder.Append(",\"message\":\"").Append(JsonEscape(message)).Append('"');
+			sb.Append(",\"message\":\"").Append(JsonEscape(message)).Append('"');
 		}
 		if (extra != null)
 		{
@@ -160,14 +160,14 @@ public static class SessionLog
 			{
 				if (!string.IsNullOrEmpty(item.Key))
 				{
-					stringBuilder.Append(",\"").Append(JsonEscape(item.Key)).Append("\":\"")
+					sb.Append(",\"").Append(JsonEscape(item.Key)).Append("\":\"")
 						.Append(JsonEscape(item.Value ?? string.Empty))
 						.Append('"');
 				}
 			}
 		}
-		stringBuilder.Append('}');
-		WriteJsonLine(stringBuilder.ToString());
+		sb.Append('}');
+		WriteJsonLine(sb.ToString());
 	}
 
 	public static void Info(string message, string eventName = "Info")
@@ -192,21 +192,21 @@ public static class SessionLog
 
 	public static void Error(string message, Exception ex = null, string eventName = "Error")
 	{
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
+		Dictionary<string, string> extra = new Dictionary<string, string>();
 		if (ex != null)
 		{
 			// ToString keeps the exception type, message and stack trace.
-			dictionary["exception"] = ex.ToString();
+			extra["exception"] = ex.ToString();
 		}
-		WriteEvent("ERROR", eventName, message, (dictionary.Count > 0) ? dictionary : null);
+		WriteEvent("ERROR", eventName, message, extra.Count > 0 ? extra : null);
 	}
 
 	public static void Error(string message, Exception ex, string eventName, IDictionary<string, string> context)
 	{
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
+		Dictionary<string, string> extra = new Dictionary<string, string>();
 		if (ex != null)
 		{
-			dictionary["exception"] = ex.ToString();
+			extra["exception"] = ex.ToString();
 		}
 		if (context != null)
 		{
@@ -216,11 +216,11 @@ public static class SessionLog
 				{
 					// Context is applied after the exception, so a context key named "exception"
 					// replaces the exception text.
-					dictionary[item.Key] = item.Value ?? string.Empty;
+					extra[item.Key] = item.Value ?? string.Empty;
 				}
 			}
 		}
-		WriteEvent("ERROR", eventName, message, (dictionary.Count > 0) ? dictionary : null);
+		WriteEvent("ERROR", eventName, message, extra.Count > 0 ? extra : null);
 	}
 
 	public static void AppendDetailLine(string line)
@@ -266,7 +266,7 @@ public static class SessionLog
 			list.Sort((FileInfo a, FileInfo b) => b.LastWriteTimeUtc.CompareTo(a.LastWriteTimeUtc));
 			for (int j = 0; j < list.Count; j++)
 			{
-				if (j < 10)
+				if (j < MaxArchiveFiles)
 				{
 					continue;
 				}
@@ -281,26 +281,26 @@ public static class SessionLog
 			list.Clear();
 			// The directory is listed again so the second pass sees only files that survive the
 			// first.
-			string[] files2 = Directory.GetFiles(ArchiveDirectory, "*.jsonl");
-			foreach (string path2 in files2)
+			string[] remaining = Directory.GetFiles(ArchiveDirectory, "*.jsonl");
+			foreach (string path in remaining)
 			{
-				list.Add(new FileInfo(path2));
+				list.Add(new FileInfo(path));
 			}
 			list.Sort((FileInfo a, FileInfo b) => b.LastWriteTimeUtc.CompareTo(a.LastWriteTimeUtc));
-			long num = 0L;
+			long totalBytes = 0L;
 			foreach (FileInfo item in list)
 			{
-				num += item.Length;
+				totalBytes += item.Length;
 			}
-			while (num > 104857600 && list.Count > 1)
+			while (totalBytes > MaxArchiveBytes && list.Count > 1)
 			{
-				FileInfo fileInfo = list[list.Count - 1];
+				FileInfo oldest = list[list.Count - 1];
 				try
 				{
 					// The size is subtracted before Delete, so a file that fails to delete still
 					// counts as removed and the loop always ends.
-					num -= fileInfo.Length;
-					fileInfo.Delete();
+					totalBytes -= oldest.Length;
+					oldest.Delete();
 				}
 				catch
 				{
@@ -329,8 +329,8 @@ public static class SessionLog
 			EnsureDirectory();
 			// The eight GUID characters keep two archives made in the same second from overwriting
 			// each other.
-			string path2 = "session_" + DateTime.UtcNow.ToString("yyyyMMdd_HHmmss") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".jsonl";
-			string destFileName = Path.Combine(ArchiveDirectory, path2);
+			string archiveName = "session_" + DateTime.UtcNow.ToString("yyyyMMdd_HHmmss") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".jsonl";
+			string destFileName = Path.Combine(ArchiveDirectory, archiveName);
 			File.Copy(path, destFileName, overwrite: true);
 			TrimArchive();
 		}
@@ -374,10 +374,10 @@ public static class SessionLog
 				{
 					File.Delete(DetailLogPath);
 				}
-				string path = Path.Combine(LogDirectory, "current_session.log");
-				if (File.Exists(path))
+				string oldTextLogPath = Path.Combine(LogDirectory, "current_session.log");
+				if (File.Exists(oldTextLogPath))
 				{
-					File.Delete(path);
+					File.Delete(oldTextLogPath);
 				}
 			}
 			catch
@@ -388,22 +388,22 @@ public static class SessionLog
 			_sessionStartUtc = DateTime.UtcNow;
 			try
 			{
-				StringBuilder stringBuilder = new StringBuilder(512);
-				stringBuilder.Append("{\"time\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
-				stringBuilder.Append(",\"level\":\"INFO\"");
-				stringBuilder.Append(",\"event\":\"sessionStart\"");
-				stringBuilder.Append(",\"sessionId\":\"").Append(_sessionId).Append('"');
-				stringBuilder.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
-				stringBuilder.Append(",\"inputFile\":\"").Append(JsonEscape(inputFile ?? string.Empty)).Append('"');
-				stringBuilder.Append(",\"splitType\":\"").Append(JsonEscape(splitType ?? string.Empty)).Append('"');
-				stringBuilder.Append(",\"outputFolder\":\"").Append(JsonEscape(outputFolder ?? string.Empty)).Append('"');
-				stringBuilder.Append(",\"machine\":\"").Append(JsonEscape(Environment.MachineName)).Append('"');
-				stringBuilder.Append(",\"user\":\"").Append(JsonEscape(Environment.UserName)).Append('"');
-				stringBuilder.Append(",\"version\":\"").Append(JsonEscape(GetAppVersion())).Append('"');
-				stringBuilder.Append('}');
+				StringBuilder sb = new StringBuilder(512);
+				sb.Append("{\"time\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
+				sb.Append(",\"level\":\"INFO\"");
+				sb.Append(",\"event\":\"sessionStart\"");
+				sb.Append(",\"sessionId\":\"").Append(_sessionId).Append('"');
+				sb.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
+				sb.Append(",\"inputFile\":\"").Append(JsonEscape(inputFile ?? string.Empty)).Append('"');
+				sb.Append(",\"splitType\":\"").Append(JsonEscape(splitType ?? string.Empty)).Append('"');
+				sb.Append(",\"outputFolder\":\"").Append(JsonEscape(outputFolder ?? string.Empty)).Append('"');
+				sb.Append(",\"machine\":\"").Append(JsonEscape(Environment.MachineName)).Append('"');
+				sb.Append(",\"user\":\"").Append(JsonEscape(Environment.UserName)).Append('"');
+				sb.Append(",\"version\":\"").Append(JsonEscape(GetAppVersion())).Append('"');
+				sb.Append('}');
 				// This uses the unlocked writer because SyncRoot is already held. The start event
 				// is the first line of the new file.
-				WriteJsonLineUnlocked(stringBuilder.ToString());
+				WriteJsonLineUnlocked(sb.ToString());
 			}
 			catch
 			{
@@ -452,46 +452,46 @@ public static class SessionLog
 			return;
 		}
 		WriteFullLog(fullText);
-		int num = ((fullText != null) ? fullText.Length : 0);
-		Info("Detail log updated (" + num + " chars). See session_detail.log", "DetailSnapshot");
+		int length = fullText != null ? fullText.Length : 0;
+		Info("Detail log updated (" + length + " chars). See session_detail.log", "DetailSnapshot");
 	}
 
 	public static void CompleteSession(bool success, long processed, long failed, long skipped, string errorSummary = null)
 	{
 		DateTime utcNow = DateTime.UtcNow;
-		double num = (utcNow - _sessionStartUtc).TotalSeconds;
+		double durationSeconds = (utcNow - _sessionStartUtc).TotalSeconds;
 		// Clamped to zero so a clock set backwards during the run cannot produce a negative
 		// duration.
-		if (num < 0.0)
+		if (durationSeconds < 0.0)
 		{
-			num = 0.0;
+			durationSeconds = 0.0;
 		}
-		StringBuilder stringBuilder = new StringBuilder(512);
-		stringBuilder.Append("{\"time\":\"").Append(utcNow.ToString("o")).Append('"');
-		stringBuilder.Append(",\"level\":\"").Append(success ? "INFO" : "ERROR").Append('"');
-		stringBuilder.Append(",\"event\":\"sessionEnd\"");
+		StringBuilder sb = new StringBuilder(512);
+		sb.Append("{\"time\":\"").Append(utcNow.ToString("o")).Append('"');
+		sb.Append(",\"level\":\"").Append(success ? "INFO" : "ERROR").Append('"');
+		sb.Append(",\"event\":\"sessionEnd\"");
 		if (!string.IsNullOrEmpty(_sessionId))
 		{
-			stringBuilder.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
+			sb.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
 		}
-		stringBuilder.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
-		stringBuilder.Append(",\"endTime\":\"").Append(utcNow.ToString("o")).Append('"');
-		stringBuilder.Append(",\"success\":").Append(success ? "true" : "false");
+		sb.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
+		sb.Append(",\"endTime\":\"").Append(utcNow.ToString("o")).Append('"');
+		sb.Append(",\"success\":").Append(success ? "true" : "false");
 		// Example: 90 processed, 4 failed and 6 skipped give a total of 100.
-		long num2 = processed + failed + skipped;
-		stringBuilder.Append(",\"summary\":{");
-		stringBuilder.Append("\"total\":").Append(num2);
-		stringBuilder.Append(",\"processed\":").Append(processed);
-		stringBuilder.Append(",\"failed\":").Append(failed);
-		stringBuilder.Append(",\"skipped\":").Append(skipped);
-		stringBuilder.Append(",\"durationSeconds\":").Append(num.ToString("0.###", CultureInfo.InvariantCulture));
-		stringBuilder.Append('}');
+		long total = processed + failed + skipped;
+		sb.Append(",\"summary\":{");
+		sb.Append("\"total\":").Append(total);
+		sb.Append(",\"processed\":").Append(processed);
+		sb.Append(",\"failed\":").Append(failed);
+		sb.Append(",\"skipped\":").Append(skipped);
+		sb.Append(",\"durationSeconds\":").Append(durationSeconds.ToString("0.###", CultureInfo.InvariantCulture));
+		sb.Append('}');
 		if (!string.IsNullOrEmpty(errorSummary))
 		{
-			stringBuilder.Append(",\"error\":\"").Append(JsonEscape(errorSummary)).Append('"');
+			sb.Append(",\"error\":\"").Append(JsonEscape(errorSummary)).Append('"');
 		}
-		stringBuilder.Append('}');
-		WriteJsonLine(stringBuilder.ToString());
+		sb.Append('}');
+		WriteJsonLine(sb.ToString());
 	}
 
 	/// <summary>
@@ -508,81 +508,80 @@ public static class SessionLog
 		}
 		// Any extended counter switches to the richer format. Otherwise the output matches the
 		// flat overload.
-		bool flag = summary.ItemsSeen.HasValue || summary.ItemsExported.HasValue || summary.FoldersProcessed.HasValue || summary.TrialExportCap.HasValue || summary.TrialDeferredDueToCap.HasValue || summary.TrialItemsExported.HasValue;
-		if (!flag)
+		bool hasExtendedCounters = summary.ItemsSeen.HasValue || summary.ItemsExported.HasValue || summary.FoldersProcessed.HasValue || summary.TrialExportCap.HasValue || summary.TrialDeferredDueToCap.HasValue || summary.TrialItemsExported.HasValue;
+		if (!hasExtendedCounters)
 		{
 			CompleteSession(summary.Success, summary.Processed, summary.Failed, summary.Skipped, summary.ErrorSummary);
 			return;
 		}
 		DateTime utcNow = DateTime.UtcNow;
-		double num = (utcNow - _sessionStartUtc).TotalSeconds;
-		if (num < 0.0)
+		double durationSeconds = (utcNow - _sessionStartUtc).TotalSeconds;
+		if (durationSeconds < 0.0)
 		{
-			num = 0.0;
+			durationSeconds = 0.0;
 		}
 		// Missing counters fall back: items seen is processed plus skipped plus failed, items
 		// exported is processed, and folders is 0. Items seen already hold the skipped and failed
 		// items, so they are the total.
-		long num2 = (summary.ItemsSeen.HasValue ? summary.ItemsSeen.Value : (summary.Processed + summary.Skipped + summary.Failed));
-		long num3 = (summary.ItemsExported.HasValue ? summary.ItemsExported.Value : summary.Processed);
-		long num4 = (summary.FoldersProcessed.HasValue ? summary.FoldersProcessed.Value : 0);
-		long num5 = num2;
-		StringBuilder stringBuilder = new StringBuilder(640);
-		stringBuilder.Append("{\"time\":\"").Append(utcNow.ToString("o")).Append('"');
-		stringBuilder.Append(",\"level\":\"").Append(summary.Success ? "INFO" : "ERROR").Append('"');
-		stringBuilder.Append(",\"event\":\"sessionEnd\"");
+		long itemsSeen = summary.ItemsSeen.HasValue ? summary.ItemsSeen.Value : (summary.Processed + summary.Skipped + summary.Failed);
+		long itemsExported = summary.ItemsExported.HasValue ? summary.ItemsExported.Value : summary.Processed;
+		long foldersProcessed = summary.FoldersProcessed.HasValue ? summary.FoldersProcessed.Value : 0;
+		StringBuilder sb = new StringBuilder(640);
+		sb.Append("{\"time\":\"").Append(utcNow.ToString("o")).Append('"');
+		sb.Append(",\"level\":\"").Append(summary.Success ? "INFO" : "ERROR").Append('"');
+		sb.Append(",\"event\":\"sessionEnd\"");
 		if (!string.IsNullOrEmpty(_sessionId))
 		{
-			stringBuilder.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
+			sb.Append(",\"sessionId\":\"").Append(JsonEscape(_sessionId)).Append('"');
 		}
-		stringBuilder.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
-		stringBuilder.Append(",\"endTime\":\"").Append(utcNow.ToString("o")).Append('"');
-		stringBuilder.Append(",\"success\":").Append(summary.Success ? "true" : "false");
-		stringBuilder.Append(",\"summary\":{");
-		stringBuilder.Append("\"total\":").Append(num5);
-		stringBuilder.Append(",\"itemsSeen\":").Append(num2);
-		stringBuilder.Append(",\"itemsExported\":").Append(num3);
-		stringBuilder.Append(",\"foldersProcessed\":").Append(num4);
-		stringBuilder.Append(",\"failed\":").Append(summary.Failed);
-		stringBuilder.Append(",\"skipped\":").Append(summary.Skipped);
-		stringBuilder.Append(",\"durationSeconds\":").Append(num.ToString("0.###", CultureInfo.InvariantCulture));
-		stringBuilder.Append('}');
+		sb.Append(",\"startTime\":\"").Append(_sessionStartUtc.ToString("o")).Append('"');
+		sb.Append(",\"endTime\":\"").Append(utcNow.ToString("o")).Append('"');
+		sb.Append(",\"success\":").Append(summary.Success ? "true" : "false");
+		sb.Append(",\"summary\":{");
+		sb.Append("\"total\":").Append(itemsSeen);
+		sb.Append(",\"itemsSeen\":").Append(itemsSeen);
+		sb.Append(",\"itemsExported\":").Append(itemsExported);
+		sb.Append(",\"foldersProcessed\":").Append(foldersProcessed);
+		sb.Append(",\"failed\":").Append(summary.Failed);
+		sb.Append(",\"skipped\":").Append(summary.Skipped);
+		sb.Append(",\"durationSeconds\":").Append(durationSeconds.ToString("0.###", CultureInfo.InvariantCulture));
+		sb.Append('}');
 		if (summary.TrialExportCap.HasValue || summary.TrialDeferredDueToCap.HasValue || summary.TrialItemsExported.HasValue)
 		{
-			stringBuilder.Append(",\"trial\":{");
+			sb.Append(",\"trial\":{");
 			// Tracks whether a comma is needed before the next trial field, so the nested object
 			// stays valid JSON in any combination.
-			bool flag2 = true;
+			bool isFirstField = true;
 			if (summary.TrialExportCap.HasValue)
 			{
-				stringBuilder.Append("\"limit\":").Append(summary.TrialExportCap.Value);
-				flag2 = false;
+				sb.Append("\"limit\":").Append(summary.TrialExportCap.Value);
+				isFirstField = false;
 			}
 			if (summary.TrialItemsExported.HasValue)
 			{
-				if (!flag2)
+				if (!isFirstField)
 				{
-					stringBuilder.Append(',');
+					sb.Append(',');
 				}
-				stringBuilder.Append("\"exported\":").Append(summary.TrialItemsExported.Value);
-				flag2 = false;
+				sb.Append("\"exported\":").Append(summary.TrialItemsExported.Value);
+				isFirstField = false;
 			}
 			if (summary.TrialDeferredDueToCap.HasValue)
 			{
-				if (!flag2)
+				if (!isFirstField)
 				{
-					stringBuilder.Append(',');
+					sb.Append(',');
 				}
-				stringBuilder.Append("\"deferred\":").Append(summary.TrialDeferredDueToCap.Value);
+				sb.Append("\"deferred\":").Append(summary.TrialDeferredDueToCap.Value);
 			}
-			stringBuilder.Append('}');
+			sb.Append('}');
 		}
 		if (!string.IsNullOrEmpty(summary.ErrorSummary))
 		{
-			stringBuilder.Append(",\"error\":\"").Append(JsonEscape(summary.ErrorSummary)).Append('"');
+			sb.Append(",\"error\":\"").Append(JsonEscape(summary.ErrorSummary)).Append('"');
 		}
-		stringBuilder.Append('}');
-		WriteJsonLine(stringBuilder.ToString());
+		sb.Append('}');
+		WriteJsonLine(sb.ToString());
 	}
 
 	/// <summary>
