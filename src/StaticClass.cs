@@ -164,10 +164,10 @@ internal class StaticClass
 		{
 			// Entries are normalized so they compare equal regardless of slash style. Blank
 			// entries are dropped, and case-only duplicates collapse in the case-insensitive set.
-			string text = NormalizeFolderPathForSelection(item);
-			if (!string.IsNullOrEmpty(text))
+			string normalized = NormalizeFolderPathForSelection(item);
+			if (!string.IsNullOrEmpty(normalized))
 			{
-				IncludedFolderPaths.Add(text);
+				IncludedFolderPaths.Add(normalized);
 			}
 		}
 		// An empty or all-blank selection turns the restriction off rather than excluding every
@@ -185,13 +185,13 @@ internal class StaticClass
 		{
 			return string.Empty;
 		}
-		string text = path.Trim().Replace('/', '\\');
+		string normalized = path.Trim().Replace('/', '\\');
 		// This repeats because one Replace pass turns three backslashes into two.
-		while (text.Contains("\\\\"))
+		while (normalized.Contains("\\\\"))
 		{
-			text = text.Replace("\\\\", "\\");
+			normalized = normalized.Replace("\\\\", "\\");
 		}
-		return text.Trim('\\');
+		return normalized.Trim('\\');
 	}
 
 	/// <summary>
@@ -207,17 +207,17 @@ internal class StaticClass
 		}
 		try
 		{
-			string text = folder.RetrieveFullPath();
-			if (string.IsNullOrWhiteSpace(text))
+			string fullPath = folder.RetrieveFullPath();
+			if (string.IsNullOrWhiteSpace(fullPath))
 			{
 				return folder.DisplayName ?? string.Empty;
 			}
-			string[] array = text.Split(new char[1] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
-			if (array.Length > 1)
+			string[] parts = fullPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length > 1)
 			{
-				return string.Join("\\", array, 1, array.Length - 1);
+				return string.Join("\\", parts, 1, parts.Length - 1);
 			}
-			return ((array.Length != 1) ? folder.DisplayName : array[0]) ?? string.Empty;
+			return (parts.Length != 1 ? folder.DisplayName : parts[0]) ?? string.Empty;
 		}
 		catch
 		{
@@ -297,9 +297,9 @@ internal class StaticClass
 			{
 				continue;
 			}
-			int num = includedFolderPath.IndexOf('\\');
-			string strB = ((num < 0) ? includedFolderPath : includedFolderPath.Substring(0, num));
-			if (strB.Equals(rootFolderLabel, StringComparison.OrdinalIgnoreCase))
+			int separator = includedFolderPath.IndexOf('\\');
+			string firstComponent = separator < 0 ? includedFolderPath : includedFolderPath.Substring(0, separator);
+			if (firstComponent.Equals(rootFolderLabel, StringComparison.OrdinalIgnoreCase))
 			{
 				return true;
 			}
@@ -322,49 +322,49 @@ internal class StaticClass
 		{
 			return displayName;
 		}
-		string text = displayName.ToLower();
-		if (text == "suggested contacts")
+		string lower = displayName.ToLower();
+		if (lower == "suggested contacts")
 		{
 			return null;
 		}
-		if (text == "contacts")
+		if (lower == "contacts")
 		{
 			return "Contacts";
 		}
-		if (text == "calendar")
+		if (lower == "calendar")
 		{
 			return "Calendar";
 		}
-		if (text == "drafts")
+		if (lower == "drafts")
 		{
 			return "Drafts";
 		}
-		if (text == "inbox")
+		if (lower == "inbox")
 		{
 			return "Inbox";
 		}
-		if (text == "journal")
+		if (lower == "journal")
 		{
 			return "Journal";
 		}
-		if (text == "notes")
+		if (lower == "notes")
 		{
 			return "Notes";
 		}
-		if (text == "outbox")
+		if (lower == "outbox")
 		{
 			return "Outbox";
 		}
-		if (text == "sent items")
+		if (lower == "sent items")
 		{
 			return "Sent Items";
 		}
-		if (text == "tasks")
+		if (lower == "tasks")
 		{
 			return "Tasks";
 		}
 		// Localized names of the deleted-items folder all map to the same "Deleted Items" key.
-		if (text == "deleted items" || text == "itens excluídos" || text == "itens excluidos" || text == "elementos eliminados" || text == "elementos apagados" || text == "gelöschte elemente" || text == "éléments supprimés" || text == "elementos borrados")
+		if (lower == "deleted items" || lower == "itens excluídos" || lower == "itens excluidos" || lower == "elementos eliminados" || lower == "elementos apagados" || lower == "gelöschte elemente" || lower == "éléments supprimés" || lower == "elementos borrados")
 		{
 			return "Deleted Items";
 		}
@@ -387,25 +387,25 @@ internal class StaticClass
 		{
 			return true;
 		}
-		int num = folderPathOrName.LastIndexOf('\\');
-		string text = ((num >= 0) ? folderPathOrName.Substring(num + 1) : folderPathOrName);
-		if (text.Equals("Deleted Items", StringComparison.OrdinalIgnoreCase))
+		int separator = folderPathOrName.LastIndexOf('\\');
+		string lastComponent = separator >= 0 ? folderPathOrName.Substring(separator + 1) : folderPathOrName;
+		if (lastComponent.Equals("Deleted Items", StringComparison.OrdinalIgnoreCase))
 		{
 			return true;
 		}
-		if (text.IndexOf("Gelöschte", StringComparison.OrdinalIgnoreCase) >= 0)
+		if (lastComponent.IndexOf("Gelöschte", StringComparison.OrdinalIgnoreCase) >= 0)
 		{
 			return true;
 		}
-		if (text.IndexOf("supprim", StringComparison.OrdinalIgnoreCase) >= 0)
+		if (lastComponent.IndexOf("supprim", StringComparison.OrdinalIgnoreCase) >= 0)
 		{
 			return true;
 		}
-		if (text.IndexOf("excluíd", StringComparison.OrdinalIgnoreCase) >= 0 || text.IndexOf("excluid", StringComparison.OrdinalIgnoreCase) >= 0)
+		if (lastComponent.IndexOf("excluíd", StringComparison.OrdinalIgnoreCase) >= 0 || lastComponent.IndexOf("excluid", StringComparison.OrdinalIgnoreCase) >= 0)
 		{
 			return true;
 		}
-		if (text.IndexOf("Deleted", StringComparison.OrdinalIgnoreCase) >= 0)
+		if (lastComponent.IndexOf("Deleted", StringComparison.OrdinalIgnoreCase) >= 0)
 		{
 			return true;
 		}
