@@ -20,18 +20,18 @@ internal sealed class LogViewerForm : Form
 		base.MinimizeBox = false;
 		base.ShowInTaskbar = false;
 		base.ClientSize = new Size(760, 480);
-		string text = currentSession ? SessionLog.ReadCurrentSafe() : SessionLog.ReadPreviousSafe();
+		string logText = currentSession ? SessionLog.ReadCurrentSafe() : SessionLog.ReadPreviousSafe();
 		if (currentSession)
 		{
 			string detail = SessionLog.ReadDetailSafe();
 			if (detail.Length > 0)
 			{
-				text = text + "\r\n----- " + SessionLog.DetailLogPath + " -----\r\n" + detail;
+				logText = logText + "\r\n----- " + SessionLog.DetailLogPath + " -----\r\n" + detail;
 			}
 		}
-		if (string.IsNullOrWhiteSpace(text))
+		if (string.IsNullOrWhiteSpace(logText))
 		{
-			text = "No log yet.";
+			logText = "No log yet.";
 		}
 		_txtLog = new TextBox
 		{
@@ -43,7 +43,7 @@ internal sealed class LogViewerForm : Form
 			Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
 		};
 		_txtLog.SetBounds(12, 12, 736, 420);
-		_txtLog.Text = (logPath ?? string.Empty) + "\r\n\r\n" + text;
+		_txtLog.Text = (logPath ?? string.Empty) + "\r\n\r\n" + logText;
 		_btnClose = new Button
 		{
 			Text = "Close",
