@@ -33,7 +33,7 @@ namespace SplitTool
         /// <summary>True after Trial-Version cap reached, so the modal is only shown once while the split keeps running.</summary>
         public static bool DemoExportCapDialogShownThisRun;
 
-        /// <summary>Alias for docs / spec naming parity with <see cref="DemoItemsCopiedThisRun"/>.</summary>
+        /// <summary>Alias of <see cref="DemoItemsCopiedThisRun"/>.</summary>
         public static int DemoItemsExported
         {
             get { return DemoItemsCopiedThisRun; }
