@@ -20,12 +20,12 @@ namespace SplitTool
         /// <paramref name="preflightAlreadyDone"/> is <c>true</c> the caller has already run the
         /// preflight and the runner skips its own call.
         /// </summary>
-        public static bool Run(System.Windows.Forms.Form owner)
+        public static bool Run(Form owner)
         {
             return Run(owner, false);
         }
 
-        public static bool Run(System.Windows.Forms.Form owner, bool preflightAlreadyDone)
+        public static bool Run(Form owner, bool preflightAlreadyDone)
         {
             ISplitStrategy strategy = null;
             if (!StrategyFactory.TryCreate(StaticClass.SplitType, out strategy))
@@ -53,8 +53,7 @@ namespace SplitTool
                 SplitEngineResult result = null;
                 Exception splitError = null;
                 Thread worker = null;
-                StrategyProgressForm progress = new StrategyProgressForm();
-                using (progress)
+                using (StrategyProgressForm progress = new StrategyProgressForm())
                 {
                     // The worker starts only once the dialog is shown, so progress callbacks never
                     // reach a form that is not yet displayed. SafeClose in the worker's finally
