@@ -84,14 +84,14 @@ namespace SplitTool
             {
                 if (string.IsNullOrWhiteSpace(this.txtOutput.Text))
                 {
-                    MessageBox.Show(this, "Please choose an output folder.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(this, "Please choose an output folder.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 // Input such as ",;" passes this check but parses to no tags, so every item takes
                 // the uncategorized route.
                 if (this.rdCustomTags.Checked && string.IsNullOrWhiteSpace(this.txtCustomTags.Text))
                 {
-                    MessageBox.Show(this, "Enter at least one custom tag (one per line), or choose Outlook categories.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(this, "Enter at least one custom tag (one per line), or choose Outlook categories.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -108,7 +108,7 @@ namespace SplitTool
                 // the message is shown.
                 SessionLog.Error("Category/tag start failed.", ex, "CategoryTag");
                 SessionLog.CompleteSession(false, 0L, 0L, 1L, ex.Message);
-                MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
