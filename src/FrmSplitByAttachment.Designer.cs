@@ -2,7 +2,7 @@ namespace SplitTool
 {
 	partial class FrmSplitByAttachment
 	{
-		private global::System.ComponentModel.IContainer components;
+		private global::System.ComponentModel.IContainer components = null;
 		private global::System.Windows.Forms.Label lblHint;
 		private global::System.Windows.Forms.GroupBox grpConditions;
 		private global::System.Windows.Forms.RadioButton rdHasAttachments;
