@@ -27,16 +27,16 @@ namespace SplitTool
 			{
 				// Value throws outside Minimum..Maximum, so the stored threshold is clamped first;
 				// the catch covers NaN or infinity, which fail the cast to decimal.
-				decimal t = (decimal)StaticClass.AttachmentSizeThresholdMb;
-				if (t < nudThresholdMb.Minimum)
+				decimal threshold = (decimal)StaticClass.AttachmentSizeThresholdMb;
+				if (threshold < nudThresholdMb.Minimum)
 				{
-					t = nudThresholdMb.Minimum;
+					threshold = nudThresholdMb.Minimum;
 				}
-				if (t > nudThresholdMb.Maximum)
+				if (threshold > nudThresholdMb.Maximum)
 				{
-					t = nudThresholdMb.Maximum;
+					threshold = nudThresholdMb.Maximum;
 				}
-				nudThresholdMb.Value = t;
+				nudThresholdMb.Value = threshold;
 			}
 			catch
 			{
