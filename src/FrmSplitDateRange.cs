@@ -82,32 +82,32 @@ namespace SplitTool
 
         private void ApplyIntervalFromStatic()
         {
-            string iv = StaticClass.DateRangeInterval ?? "Daily";
-            rdDaily.Checked = iv == "Daily";
-            rdWeekly.Checked = iv == "Weekly";
-            rdMonthly.Checked = iv == "Monthly";
-            rdQuarterly.Checked = iv == "Quarterly";
-            rdCustom.Checked = iv == "Custom";
+            string interval = StaticClass.DateRangeInterval ?? "Daily";
+            rdDaily.Checked = interval == "Daily";
+            rdWeekly.Checked = interval == "Weekly";
+            rdMonthly.Checked = interval == "Monthly";
+            rdQuarterly.Checked = interval == "Quarterly";
+            rdCustom.Checked = interval == "Custom";
         }
 
         private void ApplyFieldFromStatic()
         {
-            string f = StaticClass.DateRangeDateField ?? "DeliveryTime";
+            string field = StaticClass.DateRangeDateField ?? "DeliveryTime";
             // The lookup goes by display text, so MapFieldToDisplay must return the combo item
             // strings exactly. An unknown code maps to the delivery-time entry.
-            int idx = cmbDateField.FindStringExact(MapFieldToDisplay(f));
+            int idx = cmbDateField.FindStringExact(MapFieldToDisplay(field));
             if (idx >= 0) cmbDateField.SelectedIndex = idx;
             else cmbDateField.SelectedIndex = 0;
         }
 
         private void ApplyNamingFromStatic()
         {
-            string s = StaticClass.DateRangeNaming ?? "Auto";
+            string naming = StaticClass.DateRangeNaming ?? "Auto";
             int idx = 0;
             // The indexes follow the order of the cmbNaming items (0 Auto, 1 Month_Year, 2
             // Quarter_Year) and must stay in step with GetSelectedNaming.
-            if (s == "MonthYear") idx = 1;
-            else if (s == "QuarterYear") idx = 2;
+            if (naming == "MonthYear") idx = 1;
+            else if (naming == "QuarterYear") idx = 2;
             if (cmbNaming.Items.Count > idx) cmbNaming.SelectedIndex = idx;
         }
 
