@@ -435,9 +435,9 @@ namespace SplitTool
             string logic = StaticClass.SearchFilterBasicLogic ?? "And";
             rdLogicAnd.Checked = logic == "And";
             rdLogicOr.Checked = logic == "Or";
-            string om = StaticClass.SearchFilterOutputMode ?? "SinglePstPerFilter";
-            rdOutputSingle.Checked = om == "SinglePstPerFilter";
-            rdOutputMulti.Checked = om == "MultiplePstPerRule";
+            string outputMode = StaticClass.SearchFilterOutputMode ?? "SinglePstPerFilter";
+            rdOutputSingle.Checked = outputMode == "SinglePstPerFilter";
+            rdOutputMulti.Checked = outputMode == "MultiplePstPerRule";
             txtOutput.Text = Program.outputDirectory;
             // Needed because setting Checked raises CheckedChanged only when the value actually
             // changes; loading "Basic" onto the default state fires no event.
