@@ -853,9 +853,9 @@ namespace SplitTool.Engine
 					MessageInfoCollection col = folder.GetContents(0, take);
 					if (col != null)
 					{
-						for (int i = 0; i < ((List<MessageInfo>)col).Count && sink.Count < maxMessages; i++)
+						for (int i = 0; i < col.Count && sink.Count < maxMessages; i++)
 						{
-							MessageInfo mi = ((List<MessageInfo>)col)[i];
+							MessageInfo mi = col[i];
 							if (mi == null)
 								continue;
 							string cls = mi.MessageClass ?? string.Empty;
@@ -870,8 +870,7 @@ namespace SplitTool.Engine
 								// Only results that are MapiMessage are kept. A message that fails
 								// to extract is skipped silently and does not count toward the
 								// sample.
-								object obj = pst.ExtractMessage(mi).ToMapiMessageItem();
-								MapiMessage m = obj as MapiMessage;
+								MapiMessage m = pst.ExtractMessage(mi).ToMapiMessageItem() as MapiMessage;
 								if (m != null)
 									sink.Add(m);
 							}
