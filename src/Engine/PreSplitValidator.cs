@@ -481,7 +481,7 @@ namespace SplitTool.Engine
 		/// Only the first root whose key matches decides, and only its own ContentCount is checked,
 		/// not its subfolders. A root whose count throws is passed over.
 		/// </summary>
-		private static bool RootHasItems(PersonalStorage pst, string englishKeyLower)
+		private static bool RootHasItems(PersonalStorage pst, string listKey)
 		{
 			foreach (FolderInfo top in pst.RootFolder.GetSubFolders())
 			{
@@ -493,7 +493,7 @@ namespace SplitTool.Engine
 				string rel = StaticClass.GetPstRelativePath(top);
 				if (StaticClass.RestrictSplitToSelectedFolders && StaticClass.IncludedFolderPaths != null && StaticClass.IncludedFolderPaths.Count > 0 && !StaticClass.IsFolderOnPathToAnySelection(rel))
 					continue;
-				if (!string.Equals(key, englishKeyLower, StringComparison.OrdinalIgnoreCase))
+				if (!string.Equals(key, listKey, StringComparison.OrdinalIgnoreCase))
 					continue;
 				try
 				{
