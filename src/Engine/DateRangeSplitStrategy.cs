@@ -116,8 +116,8 @@ namespace SplitTool.Engine
                     if (naming == "QuarterYear")
                     {
                         // Quarter from month: May (5) gives (4 / 3) + 1 = 2, so "Q2".
-                        var qw = ((d.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, qw), "date_range", 80);
+                        var q = ((d.Month - 1) / 3) + 1;
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", d, q), "date_range", 80);
                     }
 
                     // Weeks start on Monday, and week 1 is the first with at least four days in
@@ -149,12 +149,12 @@ namespace SplitTool.Engine
                     // give floor(9 / 7) = 1, so the window starts 2024-01-08 and the label is
                     // "2024_01_08_+7d".
                     var n = Math.Max(1, StaticClass.DateRangeCustomDays);
-                    var persistStart = StaticClass.DateRangeStart.Date;
-                    var dayOffset = (int)Math.Floor((d - persistStart).TotalDays / n);
+                    var rangeStart = StaticClass.DateRangeStart.Date;
+                    var periodIndex = (int)Math.Floor((d - rangeStart).TotalDays / n);
                     // A date before the anchor falls into the first window rather than a negative
                     // one.
-                    if (dayOffset < 0) dayOffset = 0;
-                    var periodStart = persistStart.AddDays(dayOffset * n);
+                    if (periodIndex < 0) periodIndex = 0;
+                    var periodStart = rangeStart.AddDays(periodIndex * n);
                     if (naming == "MonthYear")
                     {
                         return BucketNameHelper.NormalizeBucketName(periodStart.ToString("yyyy_MM", CultureInfo.InvariantCulture), "date_range", 80);
@@ -162,8 +162,8 @@ namespace SplitTool.Engine
 
                     if (naming == "QuarterYear")
                     {
-                        var q0 = ((periodStart.Month - 1) / 3) + 1;
-                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", periodStart, q0), "date_range", 80);
+                        var q = ((periodStart.Month - 1) / 3) + 1;
+                        return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy}_Q{1}", periodStart, q), "date_range", 80);
                     }
 
                     return BucketNameHelper.NormalizeBucketName(string.Format(CultureInfo.InvariantCulture, "{0:yyyy_MM_dd}_+{1}d", periodStart, n), "date_range", 80);
