@@ -114,14 +114,14 @@ namespace SplitTool.Engine
             }
             catch (Exception ex)
             {
-                var seg = new Dictionary<string, string>
+                var extra = new Dictionary<string, string>
                 {
                     { "exceptionType", ex.GetType().Name },
                     { "bucket", bucketKey ?? string.Empty }
                 };
                 // The bucket key is logged for context, then the original exception is rethrown
                 // with its stack intact.
-                SessionLog.Error("PST write failed", ex, "Write", seg);
+                SessionLog.Error("PST write failed", ex, "Write", extra);
                 throw;
             }
         }
