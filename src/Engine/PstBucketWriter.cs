@@ -297,10 +297,9 @@ namespace SplitTool.Engine
             // Example: base "Sales" gives "Sales_3f9a1c.pst", or "Sales_trial_3f9a1c.pst" in the
             // trial edition.
             string suffix = Program.isDemo ? "_trial_" : "_";
-            string filePath = Path.Combine(
+            return Path.Combine(
                 _outputDirectory,
                 safeBase + suffix + Guid.NewGuid().ToString("N").Substring(0, 6) + ".pst");
-            return filePath;
         }
 
         private void EnsureCapacity()
