@@ -186,16 +186,16 @@ namespace SplitTool.Engine
             if (string.IsNullOrWhiteSpace(value))
                 return null;
 
-            string text = value.Trim();
-            int lt = text.IndexOf('<');
-            int gt = text.IndexOf('>');
+            string address = value.Trim();
+            int lt = address.IndexOf('<');
+            int gt = address.IndexOf('>');
             if (lt >= 0 && gt > lt)
-                text = text.Substring(lt + 1, gt - lt - 1);
+                address = address.Substring(lt + 1, gt - lt - 1);
 
-            text = text.Trim();
-            if (text.Length == 0)
+            address = address.Trim();
+            if (address.Length == 0)
                 return null;
-            return NormalizeToken(text);
+            return NormalizeToken(address);
         }
 
         private static string ExtractDomain(string email)
