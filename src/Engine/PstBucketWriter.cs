@@ -114,14 +114,14 @@ namespace SplitTool.Engine
             }
             catch (Exception ex)
             {
-                var seg = new Dictionary<string, string>
+                var extra = new Dictionary<string, string>
                 {
                     { "exceptionType", ex.GetType().Name },
                     { "bucket", bucketKey ?? string.Empty }
                 };
                 // The bucket key is logged for context, then the original exception is rethrown
                 // with its stack intact.
-                SessionLog.Error("PST write failed", ex, "Write", seg);
+                SessionLog.Error("PST write failed", ex, "Write", extra);
                 throw;
             }
         }
@@ -297,10 +297,9 @@ namespace SplitTool.Engine
             // Example: base "Sales" gives "Sales_3f9a1c.pst", or "Sales_trial_3f9a1c.pst" in the
             // trial edition.
             string suffix = Program.isDemo ? "_trial_" : "_";
-            string filePath = Path.Combine(
+            return Path.Combine(
                 _outputDirectory,
                 safeBase + suffix + Guid.NewGuid().ToString("N").Substring(0, 6) + ".pst");
-            return filePath;
         }
 
         private void EnsureCapacity()
