@@ -1489,7 +1489,7 @@ namespace SplitTool
 			{
 				// 1900 stands for "no usable date". AddPSTYear exempts it from the year-range
 				// filter.
-				normalizedYear = 1900;
+				normalizedYear = StaticClass.YearSplitUndatedBucketYear;
 				return true;
 			}
 			return false;
@@ -1503,7 +1503,7 @@ namespace SplitTool
 		{
 			// With a year range chosen, a year outside it creates no file. Later lookups by that
 			// year then return null. Year 1900 is the no-date bucket and always passes.
-			if (StaticClass.arrYear.Count > 0 && year != 1900)
+			if (StaticClass.arrYear.Count > 0 && year != StaticClass.YearSplitUndatedBucketYear)
 			{
 				if (!StaticClass.arrYear.Contains(year))
 					return;
