@@ -1751,7 +1751,6 @@ namespace SplitTool
 						{
 							try
 							{
-								Predicate<PSTName> pinfoappointment = null;
 								int yearapp;
 								MapiCalendar contactitem = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(contactitem), out yearapp))
@@ -1766,7 +1765,7 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoappointment ?? (pinfoappointment = (PSTName p) => p.year == yearapp));
+										PSTName tmpPST = listPst.Find(p => p.year == yearapp);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1800,7 +1799,6 @@ namespace SplitTool
 						{
 							try
 							{
-								Predicate<PSTName> pinfotask = null;
 								int yeart;
 								MapiTask contactitem = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromTask(contactitem), out yeart))
@@ -1815,7 +1813,7 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfotask ?? (pinfotask = (PSTName p) => p.year == yeart));
+										PSTName tmpPST = listPst.Find(p => p.year == yeart);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1847,7 +1845,6 @@ namespace SplitTool
 						{
 							try
 							{
-								Predicate<PSTName> pinfonPote = null;
 								int year;
 								MapiNote contactitem = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromNote(contactitem), out year))
@@ -1862,7 +1859,7 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfonPote ?? (pinfonPote = (PSTName p) => p.year == year));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1894,7 +1891,6 @@ namespace SplitTool
 						{
 							try
 							{
-								Predicate<PSTName> pinfoJo = null;
 								int year;
 								MapiJournal contactitem = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(contactitem), out year))
@@ -1909,7 +1905,7 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoJo ?? (pinfoJo = (PSTName p) => p.year == year));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1941,8 +1937,6 @@ namespace SplitTool
 						{
 							try
 							{
-								Predicate<PSTName> pinfoMail = null;
-								Predicate<PSTName> pinfoMail2 = null;
 								int Year;
 								MapiMessage contactitem = SourcePST.ExtractMessage(drh);
 								if (contactitem == null)
@@ -1961,11 +1955,11 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoMail ?? (pinfoMail = (PSTName p) => p.year == Year));
+										PSTName tmpPST = listPst.Find(p => p.year == Year);
 										if (tmpPST == null)
 										{
 											AddPSTYear(Year, SourcePST);
-											tmpPST = listPst.Find(pinfoMail2 ?? (pinfoMail2 = (PSTName p) => p.year == Year));
+											tmpPST = listPst.Find(p => p.year == Year);
 										}
 										// Null here means AddPSTYear rejected the year as outside
 										// the chosen range, so the item is counted as skipped.
@@ -2090,13 +2084,11 @@ namespace SplitTool
 					PersonalStorage TargetPST = null;
 					try
 					{
-						Predicate<PSTName> pinfoMailsub = null;
-						Predicate<PSTName> pinfoMail2Subsub = null;
-						PSTName tmpPST = listPst.Find(pinfoMailsub ?? (pinfoMailsub = (PSTName p) => p.year == Year));
+						PSTName tmpPST = listPst.Find(p => p.year == Year);
 						if (tmpPST == null)
 						{
 							AddPSTYear(Year, SourcePST);
-							tmpPST = listPst.Find(pinfoMail2Subsub ?? (pinfoMail2Subsub = (PSTName p) => p.year == Year));
+							tmpPST = listPst.Find(p => p.year == Year);
 						}
 						if (tmpPST == null)
 						{
@@ -2299,7 +2291,7 @@ namespace SplitTool
 									{
 										// MAXYEAR is the highest year accepted by AddPSTYear, so
 										// "Latest" writes only to that year's file.
-										PSTName tmpPST = listPst.Find((PSTName p) => p.year == MAXYEAR);
+										PSTName tmpPST = listPst.Find(p => p.year == MAXYEAR);
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
