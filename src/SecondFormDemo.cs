@@ -1001,9 +1001,9 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{												
-								object mo = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								object item = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								if (TryLegacyFolderWrite(_exportDest, item, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1023,8 +1023,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar mo = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, calendar, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1044,8 +1044,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiTask mo = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, task, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1065,8 +1065,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiNote mo = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, note, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1086,8 +1086,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiJournal mo = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, journal, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1107,8 +1107,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mo = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(drh);
+								if (TryLegacyFolderWrite(_exportDest, mail, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1230,8 +1230,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								object mo = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								object item = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, item, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1251,8 +1251,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar mo = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, calendar, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1272,8 +1272,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiTask mo = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, task, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1293,8 +1293,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiNote mo = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, note, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1314,8 +1314,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiJournal mo = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, journal, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1335,8 +1335,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mo = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(drh);
+								if (TryLegacyFolderWrite(_destSub, mail, pstRel, drh))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1752,8 +1752,8 @@ namespace SplitTool
 							try
 							{
 								int yearapp;
-								MapiCalendar contactitem = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(contactitem), out yearapp))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(calendar), out yearapp))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1772,7 +1772,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, calendar, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
@@ -1800,8 +1800,8 @@ namespace SplitTool
 							try
 							{
 								int yeart;
-								MapiTask contactitem = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromTask(contactitem), out yeart))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromTask(task), out yeart))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1820,7 +1820,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, task, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
@@ -1846,8 +1846,8 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiNote contactitem = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromNote(contactitem), out year))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromNote(note), out year))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1866,7 +1866,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, note, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
@@ -1892,8 +1892,8 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiJournal contactitem = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(contactitem), out year))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(journal), out year))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1912,7 +1912,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, journal, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
@@ -1938,13 +1938,13 @@ namespace SplitTool
 							try
 							{
 								int Year;
-								MapiMessage contactitem = SourcePST.ExtractMessage(drh);
-								if (contactitem == null)
+								MapiMessage mail = SourcePST.ExtractMessage(drh);
+								if (mail == null)
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								if (!TryNormalizeYearForSplit(TryGetYearFromMail(contactitem), out Year))
+								if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out Year))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1973,7 +1973,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, mail, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
@@ -2055,17 +2055,17 @@ namespace SplitTool
 				{
 					BumpLegacyItemSeen();
 					Year = 0;
-					MapiMessage contactitem = null;
+					MapiMessage mail = null;
 					try
 					{
-						contactitem = SourcePST.ExtractMessage(drh);
-						if (contactitem == null)
+						mail = SourcePST.ExtractMessage(drh);
+						if (mail == null)
 						{
 							_itemSkipCount++;
 							continue;
 						}
 						int y;
-						if (!TryNormalizeYearForSplit(TryGetYearFromMail(contactitem), out y))
+						if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out y))
 						{
 							_itemSkipCount++;
 							continue;
@@ -2115,8 +2115,8 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiContact temp = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiContact contact = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, contact, pstRel, drh))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
@@ -2128,8 +2128,8 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiCalendar temp = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, calendar, pstRel, drh))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
@@ -2141,8 +2141,8 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiTask temp = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, task, pstRel, drh))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
@@ -2154,8 +2154,8 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiNote temp = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, note, pstRel, drh))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
@@ -2167,8 +2167,8 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiJournal temp = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, journal, pstRel, drh))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
@@ -2178,7 +2178,7 @@ namespace SplitTool
 						}
 						else
 						{
-							if (TryLegacyFolderWrite(parentFolder, contactitem, pstRel, drh))
+							if (TryLegacyFolderWrite(parentFolder, mail, pstRel, drh))
 								LegacyRecordSuccessfulExport();
 						}
 					}
@@ -2269,7 +2269,7 @@ namespace SplitTool
 					{
 						try
 						{
-							MapiContact contactitem = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+							MapiContact contact = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
 
 							// Latest: a single target PST, the one for MAXYEAR.
 							if (StaticClass.ContactsAddedType == "Latest")
@@ -2297,7 +2297,7 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, contact, pstRel, drh))
 											LegacyRecordSuccessfulExport();
 									}
 								}
@@ -2334,7 +2334,7 @@ namespace SplitTool
 											FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 											if (subFolder == null)
 												subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-											if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+											if (TryLegacyFolderWrite(subFolder, contact, pstRel, drh))
 												LegacyRecordSuccessfulExport();
 										}
 									}
@@ -3202,8 +3202,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask contactitem = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3228,8 +3228,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote contactitem = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3254,8 +3254,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal contactitem = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3281,8 +3281,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar contactitem = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3331,8 +3331,8 @@ namespace SplitTool
 												{
 													try
 													{
-														MapiMessage contactitem = Frompst.ExtractMessage(drh);
-														IPMsubtree.AddMessage(contactitem);
+														MapiMessage mail = Frompst.ExtractMessage(drh);
+														IPMsubtree.AddMessage(mail);
 														BumpProcessedAndShow(folder.DisplayName);
 													}
 													catch (Exception eweq)
@@ -3598,8 +3598,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask contactitem = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
@@ -3625,8 +3625,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote contactitem = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
@@ -3652,8 +3652,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal contactitem = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
@@ -3678,8 +3678,8 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar contactitem = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MainTaskFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
@@ -3723,14 +3723,14 @@ namespace SplitTool
 													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", ccc.DisplayName);
 													continue;
 												}
-												MapiMessage contactitem = Frompst.ExtractMessage(drh);
+												MapiMessage mail = Frompst.ExtractMessage(drh);
 												// A null extraction counts as skipped, not failed.
-												if (contactitem == null)
+												if (mail == null)
 												{
 													_itemSkipCount++;
 													continue;
 												}
-												IpmSubTreeSub1.AddMessage(contactitem);
+												IpmSubTreeSub1.AddMessage(mail);
 												BumpProcessedAndShow(ccc.DisplayName);
 											}
 											catch (Exception eew)
