@@ -1519,8 +1519,8 @@ namespace SplitTool
 			toPST = StaticClass.TargetLocation + "\\" + yearlabel + Guid.NewGuid().ToString().Substring(0, 3) + ".pst";
 			// One file per year. The GUID-suffixed name built above is discarded when the year
 			// already has a file.
-			var PSTName = listPst.Find(p => p.year == year);
-			if (PSTName != null)
+			var existing = listPst.Find(p => p.year == year);
+			if (existing != null)
 				return;
 			CreateFoldersPST(SourcePST, "Year", toPST);
 
@@ -1751,21 +1751,21 @@ namespace SplitTool
 						{
 							try
 							{
-								int yearapp;
+								int year;
 								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(calendar), out yearapp))
+								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(calendar), out year))
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								LegacyBucketInc(yearapp.ToString(CultureInfo.InvariantCulture));
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 								if (!Program.DemoSplitCapReached())
 								{
-									AddPSTYear(yearapp, SourcePST);
+									AddPSTYear(year, SourcePST);
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(p => p.year == yearapp);
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1799,21 +1799,21 @@ namespace SplitTool
 						{
 							try
 							{
-								int yeart;
+								int year;
 								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromTask(task), out yeart))
+								if (!TryNormalizeYearForSplit(TryGetYearFromTask(task), out year))
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								LegacyBucketInc(yeart.ToString(CultureInfo.InvariantCulture));
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 								if (!Program.DemoSplitCapReached())
 								{
-									AddPSTYear(yeart, SourcePST);
+									AddPSTYear(year, SourcePST);
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(p => p.year == yeart);
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
@@ -1937,29 +1937,29 @@ namespace SplitTool
 						{
 							try
 							{
-								int Year;
+								int year;
 								MapiMessage mail = SourcePST.ExtractMessage(drh);
 								if (mail == null)
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out Year))
+								if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out year))
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								LegacyBucketInc(Year.ToString(CultureInfo.InvariantCulture));
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 								if (!Program.DemoSplitCapReached())
 								{
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(p => p.year == Year);
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null)
 										{
-											AddPSTYear(Year, SourcePST);
-											tmpPST = listPst.Find(p => p.year == Year);
+											AddPSTYear(year, SourcePST);
+											tmpPST = listPst.Find(p => p.year == year);
 										}
 										// Null here means AddPSTYear rejected the year as outside
 										// the chosen range, so the item is counted as skipped.
@@ -2042,7 +2042,7 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			int Year = 0;
+			int year = 0;
 			IList<MessageInfo> drhs = null;
 			if (Subfolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
@@ -2054,7 +2054,7 @@ namespace SplitTool
 				foreach (MessageInfo drh in drhs)
 				{
 					BumpLegacyItemSeen();
-					Year = 0;
+					year = 0;
 					MapiMessage mail = null;
 					try
 					{
@@ -2070,7 +2070,7 @@ namespace SplitTool
 							_itemSkipCount++;
 							continue;
 						}
-						Year = y;
+						year = y;
 					}
 					catch (Exception exec)
 					{
@@ -2078,17 +2078,17 @@ namespace SplitTool
 						continue;
 					}
 
-					if (Year > 0)
-						LegacyBucketInc(Year.ToString(CultureInfo.InvariantCulture));
+					if (year > 0)
+						LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 					if (Program.DemoSplitCapReached()) continue;
 					PersonalStorage TargetPST = null;
 					try
 					{
-						PSTName tmpPST = listPst.Find(p => p.year == Year);
+						PSTName tmpPST = listPst.Find(p => p.year == year);
 						if (tmpPST == null)
 						{
-							AddPSTYear(Year, SourcePST);
-							tmpPST = listPst.Find(p => p.year == Year);
+							AddPSTYear(year, SourcePST);
+							tmpPST = listPst.Find(p => p.year == year);
 						}
 						if (tmpPST == null)
 						{
@@ -2315,9 +2315,9 @@ namespace SplitTool
 									// Files for the whole range are created only when no yearly
 									// file exists yet. Otherwise contacts are copied into each
 									// file already created.
-									for (int yApp2 = StaticClass.StartYear; yApp2 <= StaticClass.EndYear; yApp2++)
+									for (int year = StaticClass.StartYear; year <= StaticClass.EndYear; year++)
 									{
-										AddPSTYear(yApp2, SourcePST);
+										AddPSTYear(year, SourcePST);
 									}
 								}
 
