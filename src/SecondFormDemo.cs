@@ -963,12 +963,12 @@ namespace SplitTool
 					catch { }
 				}
 				if (destFolder == null) return;
-				IList<MessageInfo> drhs = null;
+				IList<MessageInfo> contents = null;
 				if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 				{
-					drhs = GetContentsPaged(SourceFolder);
+					contents = GetContentsPaged(SourceFolder);
 				}
-				if (drhs != null)
+				if (contents != null)
 				{
 					
 					// The bucket is the selected top-level folder, so items in subfolders count
@@ -987,9 +987,9 @@ namespace SplitTool
 						FolderInfo _scTyp = EnsureLegacyTypedFolderPath(TargetPSTGlobal, _scLeaf, _scStd.Value);
 						if (_scTyp != null) _exportDest = _scTyp;
 					}
-					for (int p = 0; p < drhs.Count; p++)
+					for (int p = 0; p < contents.Count; p++)
 					{
-						var drh = drhs[p];
+						var info = contents[p];
 						// Seen and bucket counts come before the cap check, so a trial run still
 						// counts every traversed item.
 						BumpLegacyItemSeen();
@@ -1001,9 +1001,9 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{												
-								object item = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
 
-								if (TryLegacyFolderWrite(_exportDest, item, pstRel, drh))
+								if (TryLegacyFolderWrite(_exportDest, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1015,7 +1015,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
@@ -1023,8 +1023,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, calendar, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1036,7 +1036,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
@@ -1044,8 +1044,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, task, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1057,7 +1057,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
@@ -1065,8 +1065,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, note, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1078,7 +1078,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
@@ -1086,8 +1086,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, journal, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_exportDest, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1099,7 +1099,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
@@ -1107,8 +1107,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mail = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_exportDest, mail, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(info);
+								if (TryLegacyFolderWrite(_exportDest, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1120,7 +1120,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
@@ -1208,16 +1208,16 @@ namespace SplitTool
 			if (_destSub == null)
 				return;
 
-			IList<MessageInfo> drhs = null;
+			IList<MessageInfo> contents = null;
 			if (Subfolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(Subfolder);
+				contents = GetContentsPaged(Subfolder);
 			}
-			if (drhs != null)
+			if (contents != null)
 			{
 				SetMessage("Merging Subfolder " + Subfolder.DisplayName + " within " + mirrorParent.DisplayName);
 				string bucketKey = StaticClass.SelectedFolder ?? Subfolder.DisplayName;
-				foreach (MessageInfo drh in drhs)
+				foreach (MessageInfo info in contents)
 				{
 					BumpLegacyItemSeen();
 					LegacyBucketInc(bucketKey);
@@ -1230,8 +1230,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								object item = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, item, pstRel, drh))
+								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1243,7 +1243,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
@@ -1251,8 +1251,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, calendar, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1264,7 +1264,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
@@ -1272,8 +1272,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, task, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1285,7 +1285,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
@@ -1293,8 +1293,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, note, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1306,7 +1306,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
@@ -1314,8 +1314,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, journal, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(_destSub, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1327,7 +1327,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
@@ -1335,8 +1335,8 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mail = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_destSub, mail, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(info);
+								if (TryLegacyFolderWrite(_destSub, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1348,7 +1348,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
@@ -1729,16 +1729,16 @@ namespace SplitTool
 				    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 					return;
 
-				IList<MessageInfo> drhs = null;
+				IList<MessageInfo> contents = null;
 				if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 				{
-					drhs = GetContentsPaged(SourceFolder);
+					contents = GetContentsPaged(SourceFolder);
 				}
-				if (drhs != null)
+				if (contents != null)
 				{
-					for (int ze = 0; ze < drhs.Count; ze++)
+					for (int ze = 0; ze < contents.Count; ze++)
 					{
-						var drh = drhs[ze];
+						var info = contents[ze];
 						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
 							BumpLegacyItemSeen();
 						string _yrFolderContainer = SourceFolder.ContainerClass;
@@ -1752,7 +1752,7 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(calendar), out year))
 								{
 									_itemSkipCount++;
@@ -1772,12 +1772,12 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, calendar, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, calendar, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									// Each yearly file is opened and closed around a single item,
 									// so only one target file is open at any time.
@@ -1792,7 +1792,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Task"))
@@ -1800,7 +1800,7 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromTask(task), out year))
 								{
 									_itemSkipCount++;
@@ -1820,12 +1820,12 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, task, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, task, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
@@ -1838,7 +1838,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Notes"))
@@ -1846,7 +1846,7 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromNote(note), out year))
 								{
 									_itemSkipCount++;
@@ -1866,12 +1866,12 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, note, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, note, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
@@ -1884,7 +1884,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Journal"))
@@ -1892,7 +1892,7 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(journal), out year))
 								{
 									_itemSkipCount++;
@@ -1912,12 +1912,12 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, journal, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, journal, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
@@ -1930,7 +1930,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
@@ -1938,7 +1938,7 @@ namespace SplitTool
 							try
 							{
 								int year;
-								MapiMessage mail = SourcePST.ExtractMessage(drh);
+								MapiMessage mail = SourcePST.ExtractMessage(info);
 								if (mail == null)
 								{
 									_itemSkipCount++;
@@ -1973,12 +1973,12 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, mail, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, mail, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
@@ -1991,7 +1991,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
@@ -2043,22 +2043,22 @@ namespace SplitTool
 				return;
 
 			int year = 0;
-			IList<MessageInfo> drhs = null;
+			IList<MessageInfo> contents = null;
 			if (Subfolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(Subfolder);
+				contents = GetContentsPaged(Subfolder);
 			}
 			SetMessage("Merging Subfolder " + Subfolder.DisplayName);
-			if (drhs != null)
+			if (contents != null)
 			{
-				foreach (MessageInfo drh in drhs)
+				foreach (MessageInfo info in contents)
 				{
 					BumpLegacyItemSeen();
 					year = 0;
 					MapiMessage mail = null;
 					try
 					{
-						mail = SourcePST.ExtractMessage(drh);
+						mail = SourcePST.ExtractMessage(info);
 						if (mail == null)
 						{
 							_itemSkipCount++;
@@ -2074,7 +2074,7 @@ namespace SplitTool
 					}
 					catch (Exception exec)
 					{
-						RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+						RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 						continue;
 					}
 
@@ -2115,76 +2115,76 @@ namespace SplitTool
 						{
 							try
 							{
-								MapiContact contact = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, contact, pstRel, drh))
+								MapiContact contact = (MapiContact)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, contact, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_sfYvar, "IPF.Appointment"))
 						{
 							try
 							{
-								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, calendar, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, calendar, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_sfYvar, "IPF.Task"))
 						{
 							try
 							{
-								MapiTask task = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, task, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, task, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_sfYvar, "IPF.Notes"))
 						{
 							try
 							{
-								MapiNote note = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, note, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, note, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else if (ContainerClassStartsWith(_sfYvar, "IPF.Journal"))
 						{
 							try
 							{
-								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, journal, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, journal, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
 						{
-							if (TryLegacyFolderWrite(parentFolder, mail, pstRel, drh))
+							if (TryLegacyFolderWrite(parentFolder, mail, pstRel, info))
 								LegacyRecordSuccessfulExport();
 						}
 					}
 					catch (Exception eve)
 					{
-						RecordItemFailure(eve, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+						RecordItemFailure(eve, "YearTarget", pstRel, LegacyFormatEntryId(info));
 					}
 					try
 					{
@@ -2253,23 +2253,23 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			IList<MessageInfo> drhs = null;
+			IList<MessageInfo> contents = null;
 			if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(SourceFolder);
+				contents = GetContentsPaged(SourceFolder);
 			}
-			if (drhs != null)
+			if (contents != null)
 			{
-				for (int px = 0; px < drhs.Count; px++)
+				for (int px = 0; px < contents.Count; px++)
 				{
-					var drh = drhs[px];
+					var info = contents[px];
 					BumpLegacyItemSeen();
 					string _cntCont = SourceFolder.ContainerClass;
 					if (ContainerClassStartsWith(_cntCont, "IPF.Contact"))
 					{
 						try
 						{
-							MapiContact contact = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+							MapiContact contact = (MapiContact)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 
 							// Latest: a single target PST, the one for MAXYEAR.
 							if (StaticClass.ContactsAddedType == "Latest")
@@ -2297,13 +2297,13 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contact, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, contact, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 								}
 								catch (Exception exec)
 								{
-									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
+									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(info));
 								}
 								try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 							}
@@ -2334,13 +2334,13 @@ namespace SplitTool
 											FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 											if (subFolder == null)
 												subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-											if (TryLegacyFolderWrite(subFolder, contact, pstRel, drh))
+											if (TryLegacyFolderWrite(subFolder, contact, pstRel, info))
 												LegacyRecordSuccessfulExport();
 										}
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 								}
@@ -3188,11 +3188,11 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(folder);
+								IList<MessageInfo> contents = GetContentsPaged(folder);
 								// Typed items from any source folder go into one root-level folder
 								// of that kind in the current part.
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3202,7 +3202,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask task = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
@@ -3218,9 +3218,9 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> ddhh = GetContentsPaged(folder);
+								IList<MessageInfo> contents = GetContentsPaged(folder);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
-								foreach (MessageInfo drh in ddhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3228,7 +3228,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote note = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
@@ -3244,9 +3244,9 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> kl = GetContentsPaged(folder);
+								IList<MessageInfo> contents = GetContentsPaged(folder);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
-								foreach (MessageInfo drh in kl)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3254,7 +3254,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
@@ -3270,10 +3270,10 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(folder);
+								IList<MessageInfo> contents = GetContentsPaged(folder);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3281,7 +3281,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
@@ -3307,19 +3307,19 @@ namespace SplitTool
 							{
 								try
 								{
-									IList<MessageInfo> drhh = null;
+									IList<MessageInfo> contents = null;
 									try
 									{
-										drhh = GetContentsPaged(folder);
+										contents = GetContentsPaged(folder);
 									}
 									catch (Exception exeU)
 									{
 										RecordItemFailure(exeU, "CreatePST-GetContents", folder.DisplayName);
 									}
 
-									if (drhh != null)
+									if (contents != null)
 									{
-										foreach (MessageInfo drh in drhh)
+										foreach (MessageInfo info in contents)
 										{
 											BumpLegacyItemSeen();
 											LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3331,7 +3331,7 @@ namespace SplitTool
 												{
 													try
 													{
-														MapiMessage mail = Frompst.ExtractMessage(drh);
+														MapiMessage mail = Frompst.ExtractMessage(info);
 														IPMsubtree.AddMessage(mail);
 														BumpProcessedAndShow(folder.DisplayName);
 													}
@@ -3587,10 +3587,10 @@ namespace SplitTool
 						{
 							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
+								IList<MessageInfo> contents = GetContentsPaged(ccc);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
@@ -3598,7 +3598,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask task = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
@@ -3614,10 +3614,10 @@ namespace SplitTool
 						{
 							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
+								IList<MessageInfo> contents = GetContentsPaged(ccc);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
@@ -3625,7 +3625,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote note = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
@@ -3641,10 +3641,10 @@ namespace SplitTool
 						{
 							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
+								IList<MessageInfo> contents = GetContentsPaged(ccc);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
@@ -3652,7 +3652,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
@@ -3668,9 +3668,9 @@ namespace SplitTool
 						{
 							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
+								IList<MessageInfo> contents = GetContentsPaged(ccc);
 								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
@@ -3678,7 +3678,7 @@ namespace SplitTool
 									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
 										MainTaskFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(ccc.DisplayName);
 									}
@@ -3697,19 +3697,19 @@ namespace SplitTool
 							{
 								try
 								{
-									IList<MessageInfo> drhh = null;
+									IList<MessageInfo> contents = null;
 									try
 									{
-										drhh = GetContentsPaged(ccc);
+										contents = GetContentsPaged(ccc);
 									}
 									catch (Exception exeU)
 									{
 										RecordItemFailure(exeU, "CreatePST-GetContents", ccc.DisplayName);
 									}
 
-									if (drhh != null)
+									if (contents != null)
 									{
-										foreach (MessageInfo drh in drhh)
+										foreach (MessageInfo info in contents)
 										{
 											BumpLegacyItemSeen();
 											LegacyBucketIncForCurrentSplit(ccc.DisplayName);
@@ -3723,7 +3723,7 @@ namespace SplitTool
 													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", ccc.DisplayName);
 													continue;
 												}
-												MapiMessage mail = Frompst.ExtractMessage(drh);
+												MapiMessage mail = Frompst.ExtractMessage(info);
 												// A null extraction counts as skipped, not failed.
 												if (mail == null)
 												{
