@@ -1736,9 +1736,9 @@ namespace SplitTool
 				}
 				if (contents != null)
 				{
-					for (int ze = 0; ze < contents.Count; ze++)
+					for (int i = 0; i < contents.Count; i++)
 					{
-						var info = contents[ze];
+						var info = contents[i];
 						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
 							BumpLegacyItemSeen();
 						string _yrFolderContainer = SourceFolder.ContainerClass;
@@ -2014,9 +2014,9 @@ namespace SplitTool
 						arrYear.Clear();
 						// Element 0 of the split path is dropped, so the chain starts one level
 						// below whatever RetrieveFullPath puts first.
-						string[] arrslist = subFolder.RetrieveFullPath().Split('\\');
-						for (int zet = 1; zet < arrslist.Length; zet++)
-							arrYear.Add(arrslist[zet].Trim());
+						string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
+						for (int i = 1; i < pathParts.Length; i++)
+							arrYear.Add(pathParts[i].Trim());
 						SplitSubFolderYear(subFolder, SourcePST);
 					}
 				}
@@ -2102,12 +2102,12 @@ namespace SplitTool
 						FolderInfo parentFolder = TargetPST.RootFolder.GetSubFolder(arrYear[0].ToString());
 						if (parentFolder == null)
 							parentFolder = TargetPST.RootFolder.AddSubFolder(arrYear[0].ToString());
-						for (int ty = 1; ty < arrYear.Count; ty++)
+						for (int i = 1; i < arrYear.Count; i++)
 						{
-							if (parentFolder.GetSubFolder(arrYear[ty].ToString()) == null)
-								parentFolder = parentFolder.AddSubFolder(arrYear[ty].ToString());
+							if (parentFolder.GetSubFolder(arrYear[i].ToString()) == null)
+								parentFolder = parentFolder.AddSubFolder(arrYear[i].ToString());
 							else
-								parentFolder = parentFolder.GetSubFolder(arrYear[ty].ToString());
+								parentFolder = parentFolder.GetSubFolder(arrYear[i].ToString());
 						}
 
 						string _sfYvar = Subfolder.ContainerClass;
@@ -2219,9 +2219,9 @@ namespace SplitTool
 					    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 						continue;
 					arrYear.Clear();
-					string[] arrslist = subFolder.RetrieveFullPath().Split('\\');
-					for (int z = 1; z < arrslist.Length; z++)
-						arrYear.Add(arrslist[z].Trim());
+					string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
+					for (int i = 1; i < pathParts.Length; i++)
+						arrYear.Add(pathParts[i].Trim());
 					SplitSubFolderYear(subFolder, SourcePST);
 				}
 			}
@@ -2260,9 +2260,9 @@ namespace SplitTool
 			}
 			if (contents != null)
 			{
-				for (int px = 0; px < contents.Count; px++)
+				for (int i = 0; i < contents.Count; i++)
 				{
-					var info = contents[px];
+					var info = contents[i];
 					BumpLegacyItemSeen();
 					string _cntCont = SourceFolder.ContainerClass;
 					if (ContainerClassStartsWith(_cntCont, "IPF.Contact"))
@@ -3530,9 +3530,9 @@ namespace SplitTool
 			}
 			try
 			{
-				for (int kf = 0; kf < FromFolder.Count; kf++)
+				for (int i = 0; i < FromFolder.Count; i++)
 				{
-					var ccc = FromFolder[kf];
+					var ccc = FromFolder[i];
 					if (ccc == null)
 						continue;
 					FolderInfo IpmSubTreeSub1 = null;
