@@ -3191,7 +3191,7 @@ namespace SplitTool
 								IList<MessageInfo> contents = GetContentsPaged(folder);
 								// Typed items from any source folder go into one root-level folder
 								// of that kind in the current part.
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
@@ -3199,11 +3199,11 @@ namespace SplitTool
 									// After the cap, the loop keeps running only to count seen
 									// items and buckets.
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
 										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(task);
+										typedFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3219,17 +3219,17 @@ namespace SplitTool
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
 								IList<MessageInfo> contents = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
 										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(note);
+										typedFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3245,17 +3245,17 @@ namespace SplitTool
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
 								IList<MessageInfo> contents = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
 										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(journal);
+										typedFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3271,18 +3271,18 @@ namespace SplitTool
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
 								IList<MessageInfo> contents = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
 
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
 										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(calendar);
+										typedFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3296,7 +3296,6 @@ namespace SplitTool
 					{
 						try
 						{
-							FolderInfo MainTaskFolder = folder;
 							// Recorded as the context for errors raised in ProcessSubFolders.
 							this.folderInUse = folder.DisplayName;
 							int contentCount;
@@ -3532,13 +3531,13 @@ namespace SplitTool
 			{
 				for (int i = 0; i < FromFolder.Count; i++)
 				{
-					var ccc = FromFolder[i];
-					if (ccc == null)
+					var subFolder = FromFolder[i];
+					if (subFolder == null)
 						continue;
-					FolderInfo IpmSubTreeSub1 = null;
+					FolderInfo targetFolder = null;
 					try
 					{
-						string dispName = ccc.DisplayName ?? string.Empty;
+						string dispName = subFolder.DisplayName ?? string.Empty;
 						if (string.IsNullOrEmpty(dispName))
 						{
 							RecordStructuralFailure(new InvalidOperationException("Source subfolder has no display name."), "ProcessSubFolders-NoName", folderInUse ?? string.Empty);
@@ -3547,27 +3546,27 @@ namespace SplitTool
 						// Title-cased like EnsureMirroredFolderInCurrentOutput, so a rebuild after
 						// rotation resolves to the same folder names.
 						string pstLeafName = ToTitleCase(dispName);
-						IpmSubTreeSub1 = ToFolder.GetSubFolder(pstLeafName);
-						if (IpmSubTreeSub1 == null)
-							IpmSubTreeSub1 = ToFolder.AddSubFolder(pstLeafName);
+						targetFolder = ToFolder.GetSubFolder(pstLeafName);
+						if (targetFolder == null)
+							targetFolder = ToFolder.AddSubFolder(pstLeafName);
 					}
 					catch (Exception subEx)
 					{
-						RecordStructuralFailure(subEx, "ProcessSubFolders-ResolveTarget", ccc.DisplayName ?? string.Empty);
+						RecordStructuralFailure(subEx, "ProcessSubFolders-ResolveTarget", subFolder.DisplayName ?? string.Empty);
 						// Falls back to the full-path mirror when the direct child could not be
 						// resolved. Without either, the folder and its subtree are skipped.
-						IpmSubTreeSub1 = EnsureMirroredFolderInCurrentOutput(ccc);
-						if (IpmSubTreeSub1 == null)
+						targetFolder = EnsureMirroredFolderInCurrentOutput(subFolder);
+						if (targetFolder == null)
 						{
 							continue;
 						}
 					}
-					if (ccc.DisplayName != null && ccc.DisplayName.ToLower().Contains("shortcuts"))
+					if (subFolder.DisplayName != null && subFolder.DisplayName.ToLower().Contains("shortcuts"))
 					{
 						continue;
 					}
 
-					string pstRel = StaticClass.GetPstRelativePath(ccc);
+					string pstRel = StaticClass.GetPstRelativePath(subFolder);
 					bool hasFolderSelection =
 						StaticClass.RestrictSplitToSelectedFolders &&
 						StaticClass.IncludedFolderPaths != null &&
@@ -3581,118 +3580,118 @@ namespace SplitTool
 					bool exportItemsInThisFolder = !hasFolderSelection ||
 						StaticClass.ShouldExportFolderContents(pstRel);
 
-					if (ccc.ContainerClass == "IPF.Task")
+					if (subFolder.ContainerClass == "IPF.Task")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> contents = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
 
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
 										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(task);
-										BumpProcessedAndShow(ccc.DisplayName);
+										typedFolder.AddMapiMessageItem(task);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-TaskRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-TaskRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Notes")
+					else if (subFolder.ContainerClass == "IPF.Notes")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> contents = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
 
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
 										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(note);
-										BumpProcessedAndShow(ccc.DisplayName);
+										typedFolder.AddMapiMessageItem(note);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-NotesRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-NotesRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Journal")
+					else if (subFolder.ContainerClass == "IPF.Journal")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> contents = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
 
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
 										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(journal);
-										BumpProcessedAndShow(ccc.DisplayName);
+										typedFolder.AddMapiMessageItem(journal);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-JournalRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-JournalRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Appointment")
+					else if (subFolder.ContainerClass == "IPF.Appointment")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> contents = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
 								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
 										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(calendar);
-										BumpProcessedAndShow(ccc.DisplayName);
+										typedFolder.AddMapiMessageItem(calendar);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-AppointmentRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-AppointmentRegion", subFolder.DisplayName); }
 					}
 					else
 					{
 						try
 						{
-							int contentCount = ccc.ContentCount;
+							int contentCount = subFolder.ContentCount;
 							if (contentCount > 0 && exportItemsInThisFolder)
 							{
 								try
@@ -3700,11 +3699,11 @@ namespace SplitTool
 									IList<MessageInfo> contents = null;
 									try
 									{
-										contents = GetContentsPaged(ccc);
+										contents = GetContentsPaged(subFolder);
 									}
 									catch (Exception exeU)
 									{
-										RecordItemFailure(exeU, "CreatePST-GetContents", ccc.DisplayName);
+										RecordItemFailure(exeU, "CreatePST-GetContents", subFolder.DisplayName);
 									}
 
 									if (contents != null)
@@ -3712,15 +3711,15 @@ namespace SplitTool
 										foreach (MessageInfo info in contents)
 										{
 											BumpLegacyItemSeen();
-											LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+											LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 											if (Program.DemoSplitCapReached()) continue;
-											RotateSizePartIfNeeded(ccc, ref IpmSubTreeSub1, null, null);
+											RotateSizePartIfNeeded(subFolder, ref targetFolder, null, null);
 											try
 											{
-												if (IpmSubTreeSub1 == null)
+												if (targetFolder == null)
 												{
 													// Defensive: rotation/rebuild paths should keep this non-null.
-													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", ccc.DisplayName);
+													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", subFolder.DisplayName);
 													continue;
 												}
 												MapiMessage mail = Frompst.ExtractMessage(info);
@@ -3730,47 +3729,47 @@ namespace SplitTool
 													_itemSkipCount++;
 													continue;
 												}
-												IpmSubTreeSub1.AddMessage(mail);
-												BumpProcessedAndShow(ccc.DisplayName);
+												targetFolder.AddMessage(mail);
+												BumpProcessedAndShow(subFolder.DisplayName);
 											}
 											catch (Exception eew)
 											{
-												RecordItemFailure(eew, "CreatePST-item", ccc.DisplayName);
+												RecordItemFailure(eew, "CreatePST-item", subFolder.DisplayName);
 											}
 										}
 									}
 								}
 								catch (Exception eee)
 								{
-									RecordItemFailure(eee, "ProcessSubFolders-ElseBlock", ccc.DisplayName);
+									RecordItemFailure(eee, "ProcessSubFolders-ElseBlock", subFolder.DisplayName);
 								}
 							}
 						}
 						catch (Exception eea)
 						{
-							RecordItemFailure(eea, "ProcessSubFolders-ElseRegion", ccc.DisplayName);
+							RecordItemFailure(eea, "ProcessSubFolders-ElseRegion", subFolder.DisplayName);
 						}
 					}
 					FolderInfoCollection deeper = null;
 					try
 					{
-						deeper = ccc.GetSubFolders();
+						deeper = subFolder.GetSubFolders();
 					}
 					catch (Exception subPulEx)
 					{
-						RecordStructuralFailure(subPulEx, "ProcessSubFolders-GetSubFolders", ccc.DisplayName ?? string.Empty);
+						RecordStructuralFailure(subPulEx, "ProcessSubFolders-GetSubFolders", subFolder.DisplayName ?? string.Empty);
 					}
 					// Recursion needs a resolved target; subfolders of an unresolved folder are
 					// not visited.
-					if (deeper != null && deeper.Count > 0 && IpmSubTreeSub1 != null)
+					if (deeper != null && deeper.Count > 0 && targetFolder != null)
 					{
 						try
 						{
-							ProcessSubFolders(deeper, IpmSubTreeSub1);
+							ProcessSubFolders(deeper, targetFolder);
 						}
 						catch (Exception exesub)
 						{
-							RecordStructuralFailure(exesub, "ProcessSubFolders-Recurse", ccc.DisplayName ?? string.Empty);
+							RecordStructuralFailure(exesub, "ProcessSubFolders-Recurse", subFolder.DisplayName ?? string.Empty);
 						}
 					}
 				}
