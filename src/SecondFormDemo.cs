@@ -974,18 +974,18 @@ namespace SplitTool
 					// The bucket is the selected top-level folder, so items in subfolders count
 					// under their top-level entry.
 					string bucketKey = StaticClass.SelectedFolder ?? SourceFolder.DisplayName;
-					string _scKind = SourceFolder.ContainerClass;
-					StandardIpmFolder? _scStd = MapContainerClassToStandardKind(_scKind);
-					string _scLeaf = null;
-					FolderInfo _exportDest = destFolder;
-					if (_scStd.HasValue)
+					string containerClass = SourceFolder.ContainerClass;
+					StandardIpmFolder? standardKind = MapContainerClassToStandardKind(containerClass);
+					string typedPath = null;
+					FolderInfo exportDest = destFolder;
+					if (standardKind.HasValue)
 					{
 						// Typed items go under "<folder>\Calendar" and similar paths instead of
 						// the plain mirror folder. The mirror is still used when the typed path
 						// cannot be made.
-						_scLeaf = fname + "\\" + LegacyStandardLeafName(_scStd.Value);
-						FolderInfo _scTyp = EnsureLegacyTypedFolderPath(TargetPSTGlobal, _scLeaf, _scStd.Value);
-						if (_scTyp != null) _exportDest = _scTyp;
+						typedPath = fname + "\\" + LegacyStandardLeafName(standardKind.Value);
+						FolderInfo typedFolder = EnsureLegacyTypedFolderPath(TargetPSTGlobal, typedPath, standardKind.Value);
+						if (typedFolder != null) exportDest = typedFolder;
 					}
 					for (int p = 0; p < contents.Count; p++)
 					{
@@ -996,14 +996,14 @@ namespace SplitTool
 						LegacyBucketInc(bucketKey);
 						// cap is true while copying is still allowed.
 						bool cap = !Program.DemoSplitCapReached();
-						if (ContainerClassStartsWith(_scKind, "IPF.Contact"))
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							if (!cap) continue;
 							try
 							{												
 								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
 
-								if (TryLegacyFolderWrite(_exportDest, item, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1018,13 +1018,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, calendar, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1039,13 +1039,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, task, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1060,13 +1060,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, note, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1081,13 +1081,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, journal, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1108,7 +1108,7 @@ namespace SplitTool
 							try
 							{
 								MapiMessage mail = SourcePST.ExtractMessage(info);
-								if (TryLegacyFolderWrite(_exportDest, mail, pstRel, info))
+								if (TryLegacyFolderWrite(exportDest, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1128,10 +1128,10 @@ namespace SplitTool
 				int len = SourceFolder.GetSubFolders().Count;
 				if (len > 0)
 				{
-					string _sfCont = SourceFolder.ContainerClass;
-					StandardIpmFolder? _sfStd = MapContainerClassToStandardKind(_sfCont);
-					string _mirrorTyped = _sfStd.HasValue
-						? (fname + "\\" + LegacyStandardLeafName(_sfStd.Value))
+					string containerClass = SourceFolder.ContainerClass;
+					StandardIpmFolder? standardKind = MapContainerClassToStandardKind(containerClass);
+					string typedPath = standardKind.HasValue
+						? (fname + "\\" + LegacyStandardLeafName(standardKind.Value))
 						: null;
 					foreach (FolderInfo subFolder in SourceFolder.GetSubFolders())
 					{
@@ -1141,7 +1141,7 @@ namespace SplitTool
 						if (IsIgnoreDeleted &&
 						    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 							continue;
-						SplitSubFolder(subFolder, TargetPSTGlobal, SourcePST, destFolder, fname, _mirrorTyped);
+						SplitSubFolder(subFolder, TargetPSTGlobal, SourcePST, destFolder, fname, typedPath);
 					}
 				}
 			}
@@ -1170,22 +1170,22 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			StandardIpmFolder? _ssKind = MapContainerClassToStandardKind(Subfolder.ContainerClass);
-			FolderInfo _destSub = null;
-			string _typedParentForChildren = typedParentPathFromRoot;
-			if (!_ssKind.HasValue)
+			StandardIpmFolder? standardKind = MapContainerClassToStandardKind(Subfolder.ContainerClass);
+			FolderInfo destFolder = null;
+			string typedParentForChildren = typedParentPathFromRoot;
+			if (!standardKind.HasValue)
 			{
 				try
 				{
-					_destSub = mirrorParent.GetSubFolder(UpperBoth(Subfolder.DisplayName));
-					if (_destSub == null)
-						_destSub = mirrorParent.AddSubFolder(UpperBoth(Subfolder.DisplayName));
+					destFolder = mirrorParent.GetSubFolder(UpperBoth(Subfolder.DisplayName));
+					if (destFolder == null)
+						destFolder = mirrorParent.AddSubFolder(UpperBoth(Subfolder.DisplayName));
 				}
 				catch
 				{
 					// When the title-cased name fails, the raw display name is tried, which only
 					// finds an existing folder.
-					try { _destSub = mirrorParent.GetSubFolder(Subfolder.DisplayName); }
+					try { destFolder = mirrorParent.GetSubFolder(Subfolder.DisplayName); }
 					catch { }
 				}
 			}
@@ -1198,14 +1198,14 @@ namespace SplitTool
 				if (!string.IsNullOrEmpty(typedParentPathFromRoot))
 					pathFromRoot = typedParentPathFromRoot + "\\" + subName;
 				else
-					pathFromRoot = bucketDisplayName + "\\" + LegacyStandardLeafName(_ssKind.Value) + "\\" + subName;
-				_destSub = EnsureLegacyTypedFolderPath(TargetPST, pathFromRoot, _ssKind.Value);
+					pathFromRoot = bucketDisplayName + "\\" + LegacyStandardLeafName(standardKind.Value) + "\\" + subName;
+				destFolder = EnsureLegacyTypedFolderPath(TargetPST, pathFromRoot, standardKind.Value);
 				// Children inherit the typed path, so nested typed folders stay under one chain.
-				if (_destSub != null)
-					_typedParentForChildren = pathFromRoot;
+				if (destFolder != null)
+					typedParentForChildren = pathFromRoot;
 			}
 
-			if (_destSub == null)
+			if (destFolder == null)
 				return;
 
 			IList<MessageInfo> contents = null;
@@ -1224,14 +1224,14 @@ namespace SplitTool
 					bool cap = !Program.DemoSplitCapReached();
 					try
 					{
-						string _scKind = Subfolder.ContainerClass;
-						if (ContainerClassStartsWith(_scKind, "IPF.Contact"))
+						string containerClass = Subfolder.ContainerClass;
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							if (!cap) continue;
 							try
 							{
 								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, item, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1246,13 +1246,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, calendar, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1267,13 +1267,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, task, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1288,13 +1288,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, note, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1309,13 +1309,13 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							if (!cap) continue;
 							try
 							{
 								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, journal, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1336,7 +1336,7 @@ namespace SplitTool
 							try
 							{
 								MapiMessage mail = SourcePST.ExtractMessage(info);
-								if (TryLegacyFolderWrite(_destSub, mail, pstRel, info))
+								if (TryLegacyFolderWrite(destFolder, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
 									int ct = this.count = count + 1;
@@ -1368,7 +1368,7 @@ namespace SplitTool
 						continue;
 					if (IsIgnoreDeleted && StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 						continue;
-					SplitSubFolder(subFolder, TargetPST, SourcePST, _destSub, bucketDisplayName, _typedParentForChildren);
+					SplitSubFolder(subFolder, TargetPST, SourcePST, destFolder, bucketDisplayName, typedParentForChildren);
 				}
 			}
 		}
@@ -1741,13 +1741,13 @@ namespace SplitTool
 						var info = contents[i];
 						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
 							BumpLegacyItemSeen();
-						string _yrFolderContainer = SourceFolder.ContainerClass;
+						string containerClass = SourceFolder.ContainerClass;
 						// Contact folders are left empty here (and not counted). SplitFolderYearOnlyContacts
 						// handles and counts them once all folders are done.
-						if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Contact"))
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							try
 							{
@@ -1795,7 +1795,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							try
 							{
@@ -1841,7 +1841,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							try
 							{
@@ -1887,7 +1887,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							try
 							{
@@ -2110,8 +2110,8 @@ namespace SplitTool
 								parentFolder = parentFolder.GetSubFolder(arrYear[i].ToString());
 						}
 
-						string _sfYvar = Subfolder.ContainerClass;
-						if (ContainerClassStartsWith(_sfYvar, "IPF.Contact"))
+						string containerClass = Subfolder.ContainerClass;
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							try
 							{
@@ -2124,7 +2124,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							try
 							{
@@ -2137,7 +2137,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							try
 							{
@@ -2150,7 +2150,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							try
 							{
@@ -2163,7 +2163,7 @@ namespace SplitTool
 								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							try
 							{
@@ -2264,8 +2264,8 @@ namespace SplitTool
 				{
 					var info = contents[i];
 					BumpLegacyItemSeen();
-					string _cntCont = SourceFolder.ContainerClass;
-					if (ContainerClassStartsWith(_cntCont, "IPF.Contact"))
+					string containerClass = SourceFolder.ContainerClass;
+					if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 					{
 						try
 						{
