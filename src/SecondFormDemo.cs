@@ -826,14 +826,13 @@ namespace SplitTool
 				}
 				catch { }
 
-				long fps = foldersWrittenOK;
-				long splds = _itemSkipCount;
-				long fls = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
+				long skipped = _itemSkipCount;
+				long failed = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
 				// Only per-item outcomes are balanced here. Structural issues and whole-folder
 				// failures are reported as failures but are not part of this equation.
-				bool acc = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, fps, splds, fls, acc);
-				WriteLegacySplitReport(_legacyItemsExported, splds, fls, _legacyItemsSeen, acc, fps);
+				bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, foldersWrittenOK, skipped, failed, accountingOk);
+				WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, foldersWrittenOK);
 				ShowLegacyCompletionDialogAndMaybeOpenReport();
 				QueueReturnToOwnerForm();
 			}
@@ -1596,12 +1595,11 @@ namespace SplitTool
 					});
 				}
 				catch { }
-				long fps = foldersWrittenOK;
-				long splds = _itemSkipCount;
-				long fls = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
-				bool acc = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, fps, splds, fls, acc);
-				WriteLegacySplitReport(_legacyItemsExported, splds, fls, _legacyItemsSeen, acc, fps);
+				long skipped = _itemSkipCount;
+				long failed = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
+				bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, foldersWrittenOK, skipped, failed, accountingOk);
+				WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, foldersWrittenOK);
 				ShowLegacyCompletionDialogAndMaybeOpenReport();
 				QueueReturnToOwnerForm();
 			}
@@ -3084,7 +3082,7 @@ namespace SplitTool
 			if (string.IsNullOrWhiteSpace(StaticClass.TargetLocation))
 				return;
 			// A null accounting flag is reported as consistent.
-			bool acc = itemAccountingConsistent ?? true;
+			bool accountingOk = itemAccountingConsistent ?? true;
 			SplitReportWriter.PreflightValidationSummary vs = null;
 			if (SplitValidationSnapshot.HasData)
 			{
@@ -3111,7 +3109,7 @@ namespace SplitTool
 				Failed = failed,
 				Buckets = buckets,
 				ItemsTraversed = itemsSeen,
-				ItemAccountingConsistent = acc,
+				ItemAccountingConsistent = accountingOk,
 				PreflightValidation = vs,
 				SummaryItemsSeen = itemsSeen,
 				SummaryItemsExported = itemsExported,
@@ -3298,8 +3296,7 @@ namespace SplitTool
 						{
 							// Recorded as the context for errors raised in ProcessSubFolders.
 							this.folderInUse = folder.DisplayName;
-							int contentCount;
-							contentCount = folder.ContentCount;
+							int contentCount = folder.ContentCount;
 							// The mirror made here is reused below as the parent for subfolders.
 							IPMsubtree = EnsureMirroredFolderInCurrentOutput(folder);
 							if (contentCount > 0 && exportItemsInThisFolder)
@@ -3385,7 +3382,7 @@ namespace SplitTool
 						SessionLog.CompleteSession(new SessionSummary
 						{
 							Success = true,
-							Processed = (long)incrTOTAL,
+							Processed = incrTOTAL,
 							Failed = _itemFailCount + _structuralIssueCount,
 							Skipped = _itemSkipCount,
 							ItemsSeen = _legacyItemsSeen,
@@ -3394,11 +3391,11 @@ namespace SplitTool
 						});
 					}
 					catch { }
-					long spd = _itemSkipCount;
-					long fld = _itemFailCount + _structuralIssueCount;
-					bool accC = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-					LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, null, spd, fld, accC);
-					WriteLegacySplitReport(_legacyItemsExported, spd, fld, _legacyItemsSeen, accC, null);
+					long skipped = _itemSkipCount;
+					long failed = _itemFailCount + _structuralIssueCount;
+					bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+					LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, null, skipped, failed, accountingOk);
+					WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, null);
 					ShowLegacyCompletionDialogAndMaybeOpenReport();
 					QueueReturnToOwnerForm();
 
@@ -3413,7 +3410,7 @@ namespace SplitTool
 						SessionLog.CompleteSession(new SessionSummary
 						{
 							Success = false,
-							Processed = (long)incrTOTAL,
+							Processed = incrTOTAL,
 							Failed = _itemFailCount + _structuralIssueCount + 1L,
 							Skipped = _itemSkipCount,
 							ErrorSummary = exe.Message,
@@ -3437,7 +3434,7 @@ namespace SplitTool
 					SessionLog.CompleteSession(new SessionSummary
 					{
 						Success = false,
-						Processed = (long)incrTOTAL,
+						Processed = incrTOTAL,
 						Failed = _itemFailCount + _structuralIssueCount + 1L,
 						Skipped = _itemSkipCount,
 						ErrorSummary = eef.Message,
