@@ -1124,8 +1124,7 @@ namespace SplitTool
 						}
 					}
 				}
-				int len = SourceFolder.GetSubFolders().Count;
-				if (len > 0)
+				if (SourceFolder.GetSubFolders().Count > 0)
 				{
 					string containerClass = SourceFolder.ContainerClass;
 					StandardIpmFolder? standardKind = MapContainerClassToStandardKind(containerClass);
@@ -1357,8 +1356,7 @@ namespace SplitTool
 					}
 				}
 			}
-			int len = Subfolder.GetSubFolders().Count;
-			if (len > 0)
+			if (Subfolder.GetSubFolders().Count > 0)
 			{
 				foreach (FolderInfo subFolder in Subfolder.GetSubFolders())
 				{
@@ -1994,8 +1992,7 @@ namespace SplitTool
 						}
 					}
 				}
-				int len = SourceFolder.GetSubFolders().Count;
-				if (len > 0)
+				if (SourceFolder.GetSubFolders().Count > 0)
 				{
 					foreach (FolderInfo subFolder in SourceFolder.GetSubFolders())
 					{
@@ -2205,8 +2202,7 @@ namespace SplitTool
 				}
 			}
 
-			int len = Subfolder.GetSubFolders().Count;
-			if (len > 0)
+			if (Subfolder.GetSubFolders().Count > 0)
 			{
 				foreach (FolderInfo subFolder in Subfolder.GetSubFolders())
 				{
@@ -2459,11 +2455,10 @@ namespace SplitTool
 			try
 			{
 				// Splits on backslash only. A path without one is returned whole.
-				int len = path.LastIndexOf("\\");
-				if (len == -1)
+				int lastSlash = path.LastIndexOf("\\");
+				if (lastSlash == -1)
 					return path;
-				string SourceFile = path.Substring(len + 1, path.Length - len - 1);
-				return SourceFile;
+				return path.Substring(lastSlash + 1, path.Length - lastSlash - 1);
 			}
 			catch (Exception exe)
 			{
@@ -2694,12 +2689,12 @@ namespace SplitTool
 					lblList.Location = new Point(13, 209);
 					listBox1.Height = 251;
 					listBox1.Location = new Point(13, 232);
-					long si = StaticClass.SplitFileSize;
-					si = si / 1024;
-					si = si / 1024;
+					long size = StaticClass.SplitFileSize;
+					size = size / 1024;
+					size = size / 1024;
 					// Whole megabytes only, so 1.5 MB shows as 1.
-					int sii = Convert.ToInt32(si);
-					lblMess.Text = "Multiple PST files will get created of " + sii.ToString() + " MB size at the selected location";
+					int sizeMb = Convert.ToInt32(size);
+					lblMess.Text = "Multiple PST files will get created of " + sizeMb.ToString() + " MB size at the selected location";
 				}
 				else if (StaticClass.SplitType == "Folder")
 				{
