@@ -1350,9 +1350,9 @@ namespace SplitTool
 							}
 						}
 					}
-					catch (Exception eve)
+					catch (Exception ex)
 					{
-						try { mySB.AppendLine(eve.ToString()); PersistSplitScratchToDisk(); } catch { }
+						try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 					}
 				}
 			}
@@ -2177,9 +2177,9 @@ namespace SplitTool
 								LegacyRecordSuccessfulExport();
 						}
 					}
-					catch (Exception eve)
+					catch (Exception ex)
 					{
-						RecordItemFailure(eve, "YearTarget", pstRel, LegacyFormatEntryId(info));
+						RecordItemFailure(ex, "YearTarget", pstRel, LegacyFormatEntryId(info));
 					}
 					try
 					{
@@ -2375,9 +2375,9 @@ namespace SplitTool
 						progressBar2.Visible = false;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2397,9 +2397,9 @@ namespace SplitTool
 					lblMessage.Text = Text;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2419,9 +2419,9 @@ namespace SplitTool
 					lblSubMessage.Text = Text;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2442,9 +2442,9 @@ namespace SplitTool
 					listBox1.Items.Add(Text);
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2515,9 +2515,9 @@ namespace SplitTool
 					TargetPSTGlobal = null;
 				}
 			}
-			catch (Exception eefl)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eefl.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 			try
 			{
@@ -2535,9 +2535,9 @@ namespace SplitTool
 				// scratch log.
 				TargetPSTGlobal = PersonalStorage.Create(to, FileFormatVersion.Unicode);
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2554,9 +2554,9 @@ namespace SplitTool
 					}
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2652,9 +2652,9 @@ namespace SplitTool
 				}
 				messageCount++;
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2668,9 +2668,9 @@ namespace SplitTool
 				Program.outputDirectory = folderBrowserDialog1.SelectedPath;
 				this.OutputLocationLogs = folderBrowserDialog1.SelectedPath;
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2812,9 +2812,9 @@ namespace SplitTool
 						lblMess.Text = (lblMess.Text ?? string.Empty).TrimEnd() + Environment.NewLine + Environment.NewLine + trialTail;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2862,9 +2862,9 @@ namespace SplitTool
 						lblMess.Text = (lblMess.Text ?? string.Empty).TrimEnd() + Environment.NewLine + Environment.NewLine + trialTail;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2913,9 +2913,9 @@ namespace SplitTool
 					}
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -3303,9 +3303,9 @@ namespace SplitTool
 									{
 										contents = GetContentsPaged(folder);
 									}
-									catch (Exception exeU)
+									catch (Exception ex)
 									{
-										RecordItemFailure(exeU, "CreatePST-GetContents", folder.DisplayName);
+										RecordItemFailure(ex, "CreatePST-GetContents", folder.DisplayName);
 									}
 
 									if (contents != null)
@@ -3326,15 +3326,15 @@ namespace SplitTool
 														IPMsubtree.AddMessage(mail);
 														BumpProcessedAndShow(folder.DisplayName);
 													}
-													catch (Exception eweq)
+													catch (Exception ex)
 													{
-														RecordItemFailure(eweq, "CreatePST-item", folder.DisplayName);
+														RecordItemFailure(ex, "CreatePST-item", folder.DisplayName);
 													}
 												}
 											}
-											catch (Exception eee)
+											catch (Exception ex)
 											{
-												RecordItemFailure(eee, "CreatePST-itemLoop", folder.DisplayName);
+												RecordItemFailure(ex, "CreatePST-itemLoop", folder.DisplayName);
 											}
 										}
 									}
@@ -3345,9 +3345,9 @@ namespace SplitTool
 								}
 							}
 						}
-						catch (Exception exePrim)
+						catch (Exception ex)
 						{
-							RecordItemFailure(exePrim, "CreatePST-ElseRegion", folder.DisplayName);
+							RecordItemFailure(ex, "CreatePST-ElseRegion", folder.DisplayName);
 						}
 					}
 					if (folder.GetSubFolders().Count > 0)
@@ -3358,9 +3358,9 @@ namespace SplitTool
 								IPMsubtree = EnsureMirroredFolderInCurrentOutput(folder);
 							ProcessSubFolders(folder.GetSubFolders(), IPMsubtree);
 						}
-						catch (Exception exee)
+						catch (Exception ex)
 						{
-							RecordStructuralFailure(exee, "CreatePST-ProcessSubFolders", folder.DisplayName);
+							RecordStructuralFailure(ex, "CreatePST-ProcessSubFolders", folder.DisplayName);
 						}
 					}
 				}
@@ -3417,14 +3417,14 @@ namespace SplitTool
 					catch { }
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 				try { Frompst?.Dispose(); } catch { }
 				try { Topst?.Dispose(); } catch { }
 				try
 				{
-					SessionLog.Error("Size split failed.", eef, "SplitComplete");
+					SessionLog.Error("Size split failed.", ex, "SplitComplete");
 					if (mySB != null && mySB.Length > 0) SessionLog.WriteDetailAndNote(mySB.ToString());
 					SessionLog.CompleteSession(new SessionSummary
 					{
@@ -3432,7 +3432,7 @@ namespace SplitTool
 						Processed = incrTOTAL,
 						Failed = _itemFailCount + _structuralIssueCount + 1L,
 						Skipped = _itemSkipCount,
-						ErrorSummary = eef.Message,
+						ErrorSummary = ex.Message,
 						ItemsSeen = _legacyItemsSeen,
 						ItemsExported = _legacyItemsExported,
 						FoldersProcessed = null
@@ -3693,9 +3693,9 @@ namespace SplitTool
 									{
 										contents = GetContentsPaged(subFolder);
 									}
-									catch (Exception exeU)
+									catch (Exception ex)
 									{
-										RecordItemFailure(exeU, "CreatePST-GetContents", subFolder.DisplayName);
+										RecordItemFailure(ex, "CreatePST-GetContents", subFolder.DisplayName);
 									}
 
 									if (contents != null)
@@ -3724,22 +3724,22 @@ namespace SplitTool
 												targetFolder.AddMessage(mail);
 												BumpProcessedAndShow(subFolder.DisplayName);
 											}
-											catch (Exception eew)
+											catch (Exception ex)
 											{
-												RecordItemFailure(eew, "CreatePST-item", subFolder.DisplayName);
+												RecordItemFailure(ex, "CreatePST-item", subFolder.DisplayName);
 											}
 										}
 									}
 								}
-								catch (Exception eee)
+								catch (Exception ex)
 								{
-									RecordItemFailure(eee, "ProcessSubFolders-ElseBlock", subFolder.DisplayName);
+									RecordItemFailure(ex, "ProcessSubFolders-ElseBlock", subFolder.DisplayName);
 								}
 							}
 						}
-						catch (Exception eea)
+						catch (Exception ex)
 						{
-							RecordItemFailure(eea, "ProcessSubFolders-ElseRegion", subFolder.DisplayName);
+							RecordItemFailure(ex, "ProcessSubFolders-ElseRegion", subFolder.DisplayName);
 						}
 					}
 					FolderInfoCollection deeper = null;
@@ -3747,9 +3747,9 @@ namespace SplitTool
 					{
 						deeper = subFolder.GetSubFolders();
 					}
-					catch (Exception subPulEx)
+					catch (Exception ex)
 					{
-						RecordStructuralFailure(subPulEx, "ProcessSubFolders-GetSubFolders", subFolder.DisplayName ?? string.Empty);
+						RecordStructuralFailure(ex, "ProcessSubFolders-GetSubFolders", subFolder.DisplayName ?? string.Empty);
 					}
 					// Recursion needs a resolved target; subfolders of an unresolved folder are
 					// not visited.
@@ -3759,16 +3759,16 @@ namespace SplitTool
 						{
 							ProcessSubFolders(deeper, targetFolder);
 						}
-						catch (Exception exesub)
+						catch (Exception ex)
 						{
-							RecordStructuralFailure(exesub, "ProcessSubFolders-Recurse", subFolder.DisplayName ?? string.Empty);
+							RecordStructuralFailure(ex, "ProcessSubFolders-Recurse", subFolder.DisplayName ?? string.Empty);
 						}
 					}
 				}
 			}
-			catch (Exception erer)
+			catch (Exception ex)
 			{
-				RecordStructuralFailure(erer, "ProcessSubFolders-Top", folderInUse ?? string.Empty);
+				RecordStructuralFailure(ex, "ProcessSubFolders-Top", folderInUse ?? string.Empty);
 			}
 		}
 
@@ -3788,9 +3788,9 @@ namespace SplitTool
 					lblMessage.Text = Mess;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
