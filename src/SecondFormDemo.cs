@@ -67,7 +67,7 @@ namespace SplitTool
 		/// Folder path segments for the year split. This is a different list from
 		/// StaticClass.arrYear, which holds the years the user chose.
 		/// </summary>
-		ArrayList arrYear=new ArrayList();
+		ArrayList subfolderPath=new ArrayList();
 		/// <summary>
 		/// Highest year accepted by AddPSTYear; "Latest" contacts go into its file.
 		/// </summary>
@@ -2002,16 +2002,16 @@ namespace SplitTool
 						if (IsIgnoreDeletedYear &&
 						    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 							continue;
-						// arrYear carries the path segments of the child about to be split.
+						// subfolderPath carries the path segments of the child about to be split.
 						// SplitSubFolderYear rebuilds that chain under the root of each yearly
 						// file. It must be refilled right before every recursive call, because the
 						// call overwrites it for its own children.
-						arrYear.Clear();
+						subfolderPath.Clear();
 						// Element 0 of the split path is dropped, so the chain starts one level
 						// below whatever RetrieveFullPath puts first.
 						string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
 						for (int i = 1; i < pathParts.Length; i++)
-							arrYear.Add(pathParts[i].Trim());
+							subfolderPath.Add(pathParts[i].Trim());
 						SplitSubFolderYear(subFolder, SourcePST);
 					}
 				}
@@ -2094,15 +2094,15 @@ namespace SplitTool
 
 						// The first segment becomes a root folder of the yearly file, and each
 						// later segment is found or created beneath the previous one.
-						FolderInfo parentFolder = TargetPST.RootFolder.GetSubFolder(arrYear[0].ToString());
+						FolderInfo parentFolder = TargetPST.RootFolder.GetSubFolder(subfolderPath[0].ToString());
 						if (parentFolder == null)
-							parentFolder = TargetPST.RootFolder.AddSubFolder(arrYear[0].ToString());
-						for (int i = 1; i < arrYear.Count; i++)
+							parentFolder = TargetPST.RootFolder.AddSubFolder(subfolderPath[0].ToString());
+						for (int i = 1; i < subfolderPath.Count; i++)
 						{
-							if (parentFolder.GetSubFolder(arrYear[i].ToString()) == null)
-								parentFolder = parentFolder.AddSubFolder(arrYear[i].ToString());
+							if (parentFolder.GetSubFolder(subfolderPath[i].ToString()) == null)
+								parentFolder = parentFolder.AddSubFolder(subfolderPath[i].ToString());
 							else
-								parentFolder = parentFolder.GetSubFolder(arrYear[i].ToString());
+								parentFolder = parentFolder.GetSubFolder(subfolderPath[i].ToString());
 						}
 
 						string containerClass = Subfolder.ContainerClass;
@@ -2212,10 +2212,10 @@ namespace SplitTool
 					if (IsIgnoreDeletedYear &&
 					    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 						continue;
-					arrYear.Clear();
+					subfolderPath.Clear();
 					string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
 					for (int i = 1; i < pathParts.Length; i++)
-						arrYear.Add(pathParts[i].Trim());
+						subfolderPath.Add(pathParts[i].Trim());
 					SplitSubFolderYear(subFolder, SourcePST);
 				}
 			}
