@@ -1005,7 +1005,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1026,7 +1026,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1047,7 +1047,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1068,7 +1068,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1089,7 +1089,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1110,7 +1110,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(exportDest, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1232,7 +1232,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1253,7 +1253,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1274,7 +1274,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1295,7 +1295,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1316,7 +1316,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1337,7 +1337,7 @@ namespace SplitTool
 								if (TryLegacyFolderWrite(destFolder, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1779,7 +1779,7 @@ namespace SplitTool
 									// so only one target file is open at any time.
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1825,7 +1825,7 @@ namespace SplitTool
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1871,7 +1871,7 @@ namespace SplitTool
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1917,7 +1917,7 @@ namespace SplitTool
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1978,7 +1978,7 @@ namespace SplitTool
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -2189,7 +2189,7 @@ namespace SplitTool
 
 					try
 					{
-						int ct = this.count = count + 1;
+						int ct = ++count;
 						if (ct == 1)
 							SetSubMessage(ct.ToString() + " message processed");
 						else
@@ -2341,7 +2341,7 @@ namespace SplitTool
 							}
 
 							// Counted once per contact, however many yearly files received it.
-							int ct = this.count = count + 1;
+							int ct = ++count;
 							if (ct == 1)
 								SetSubMessage(ct.ToString() + " message processed");
 							else
