@@ -954,8 +954,7 @@ namespace SplitTool
 				if (IsIgnoreDeleted && StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 					return;
 
-				FolderInfo destFolder = null;
-				destFolder = TargetPSTGlobal.RootFolder.GetSubFolder(fname);
+				FolderInfo destFolder = TargetPSTGlobal.RootFolder.GetSubFolder(fname);
 				if (destFolder == null)
 				{
 					try { destFolder = TargetPSTGlobal.RootFolder.AddSubFolder(fname); }
