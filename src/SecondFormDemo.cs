@@ -67,7 +67,7 @@ namespace SplitTool
 		/// Folder path segments for the year split. This is a different list from
 		/// StaticClass.arrYear, which holds the years the user chose.
 		/// </summary>
-		ArrayList arrYear=new ArrayList();
+		ArrayList subfolderPath=new ArrayList();
 		/// <summary>
 		/// Highest year accepted by AddPSTYear; "Latest" contacts go into its file.
 		/// </summary>
@@ -826,14 +826,13 @@ namespace SplitTool
 				}
 				catch { }
 
-				long fps = foldersWrittenOK;
-				long splds = _itemSkipCount;
-				long fls = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
+				long skipped = _itemSkipCount;
+				long failed = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
 				// Only per-item outcomes are balanced here. Structural issues and whole-folder
 				// failures are reported as failures but are not part of this equation.
-				bool acc = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, fps, splds, fls, acc);
-				WriteLegacySplitReport(_legacyItemsExported, splds, fls, _legacyItemsSeen, acc, fps);
+				bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, foldersWrittenOK, skipped, failed, accountingOk);
+				WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, foldersWrittenOK);
 				ShowLegacyCompletionDialogAndMaybeOpenReport();
 				QueueReturnToOwnerForm();
 			}
@@ -955,58 +954,57 @@ namespace SplitTool
 				if (IsIgnoreDeleted && StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 					return;
 
-				FolderInfo destFolder = null;
-				destFolder = TargetPSTGlobal.RootFolder.GetSubFolder(fname);
+				FolderInfo destFolder = TargetPSTGlobal.RootFolder.GetSubFolder(fname);
 				if (destFolder == null)
 				{
 					try { destFolder = TargetPSTGlobal.RootFolder.AddSubFolder(fname); }
 					catch { }
 				}
 				if (destFolder == null) return;
-				IList<MessageInfo> drhs = null;
+				IList<MessageInfo> contents = null;
 				if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 				{
-					drhs = GetContentsPaged(SourceFolder);
+					contents = GetContentsPaged(SourceFolder);
 				}
-				if (drhs != null)
+				if (contents != null)
 				{
 					
 					// The bucket is the selected top-level folder, so items in subfolders count
 					// under their top-level entry.
 					string bucketKey = StaticClass.SelectedFolder ?? SourceFolder.DisplayName;
-					string _scKind = SourceFolder.ContainerClass;
-					StandardIpmFolder? _scStd = MapContainerClassToStandardKind(_scKind);
-					string _scLeaf = null;
-					FolderInfo _exportDest = destFolder;
-					if (_scStd.HasValue)
+					string containerClass = SourceFolder.ContainerClass;
+					StandardIpmFolder? standardKind = MapContainerClassToStandardKind(containerClass);
+					string typedPath = null;
+					FolderInfo exportDest = destFolder;
+					if (standardKind.HasValue)
 					{
 						// Typed items go under "<folder>\Calendar" and similar paths instead of
 						// the plain mirror folder. The mirror is still used when the typed path
 						// cannot be made.
-						_scLeaf = fname + "\\" + LegacyStandardLeafName(_scStd.Value);
-						FolderInfo _scTyp = EnsureLegacyTypedFolderPath(TargetPSTGlobal, _scLeaf, _scStd.Value);
-						if (_scTyp != null) _exportDest = _scTyp;
+						typedPath = fname + "\\" + LegacyStandardLeafName(standardKind.Value);
+						FolderInfo typedFolder = EnsureLegacyTypedFolderPath(TargetPSTGlobal, typedPath, standardKind.Value);
+						if (typedFolder != null) exportDest = typedFolder;
 					}
-					for (int p = 0; p < drhs.Count; p++)
+					for (int p = 0; p < contents.Count; p++)
 					{
-						var drh = drhs[p];
+						var info = contents[p];
 						// Seen and bucket counts come before the cap check, so a trial run still
 						// counts every traversed item.
 						BumpLegacyItemSeen();
 						LegacyBucketInc(bucketKey);
 						// cap is true while copying is still allowed.
 						bool cap = !Program.DemoSplitCapReached();
-						if (ContainerClassStartsWith(_scKind, "IPF.Contact"))
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							if (!cap) continue;
 							try
 							{												
-								object mo = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
 
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								if (TryLegacyFolderWrite(exportDest, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1015,19 +1013,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar mo = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(exportDest, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1036,19 +1034,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiTask mo = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(exportDest, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1057,19 +1055,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiNote mo = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(exportDest, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1078,19 +1076,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiJournal mo = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(exportDest, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1099,7 +1097,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
@@ -1107,11 +1105,11 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mo = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_exportDest, mo, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(info);
+								if (TryLegacyFolderWrite(exportDest, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1120,18 +1118,17 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
 				}
-				int len = SourceFolder.GetSubFolders().Count;
-				if (len > 0)
+				if (SourceFolder.GetSubFolders().Count > 0)
 				{
-					string _sfCont = SourceFolder.ContainerClass;
-					StandardIpmFolder? _sfStd = MapContainerClassToStandardKind(_sfCont);
-					string _mirrorTyped = _sfStd.HasValue
-						? (fname + "\\" + LegacyStandardLeafName(_sfStd.Value))
+					string containerClass = SourceFolder.ContainerClass;
+					StandardIpmFolder? standardKind = MapContainerClassToStandardKind(containerClass);
+					string typedPath = standardKind.HasValue
+						? (fname + "\\" + LegacyStandardLeafName(standardKind.Value))
 						: null;
 					foreach (FolderInfo subFolder in SourceFolder.GetSubFolders())
 					{
@@ -1141,7 +1138,7 @@ namespace SplitTool
 						if (IsIgnoreDeleted &&
 						    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 							continue;
-						SplitSubFolder(subFolder, TargetPSTGlobal, SourcePST, destFolder, fname, _mirrorTyped);
+						SplitSubFolder(subFolder, TargetPSTGlobal, SourcePST, destFolder, fname, typedPath);
 					}
 				}
 			}
@@ -1170,22 +1167,22 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			StandardIpmFolder? _ssKind = MapContainerClassToStandardKind(Subfolder.ContainerClass);
-			FolderInfo _destSub = null;
-			string _typedParentForChildren = typedParentPathFromRoot;
-			if (!_ssKind.HasValue)
+			StandardIpmFolder? standardKind = MapContainerClassToStandardKind(Subfolder.ContainerClass);
+			FolderInfo destFolder = null;
+			string typedParentForChildren = typedParentPathFromRoot;
+			if (!standardKind.HasValue)
 			{
 				try
 				{
-					_destSub = mirrorParent.GetSubFolder(UpperBoth(Subfolder.DisplayName));
-					if (_destSub == null)
-						_destSub = mirrorParent.AddSubFolder(UpperBoth(Subfolder.DisplayName));
+					destFolder = mirrorParent.GetSubFolder(UpperBoth(Subfolder.DisplayName));
+					if (destFolder == null)
+						destFolder = mirrorParent.AddSubFolder(UpperBoth(Subfolder.DisplayName));
 				}
 				catch
 				{
 					// When the title-cased name fails, the raw display name is tried, which only
 					// finds an existing folder.
-					try { _destSub = mirrorParent.GetSubFolder(Subfolder.DisplayName); }
+					try { destFolder = mirrorParent.GetSubFolder(Subfolder.DisplayName); }
 					catch { }
 				}
 			}
@@ -1198,43 +1195,43 @@ namespace SplitTool
 				if (!string.IsNullOrEmpty(typedParentPathFromRoot))
 					pathFromRoot = typedParentPathFromRoot + "\\" + subName;
 				else
-					pathFromRoot = bucketDisplayName + "\\" + LegacyStandardLeafName(_ssKind.Value) + "\\" + subName;
-				_destSub = EnsureLegacyTypedFolderPath(TargetPST, pathFromRoot, _ssKind.Value);
+					pathFromRoot = bucketDisplayName + "\\" + LegacyStandardLeafName(standardKind.Value) + "\\" + subName;
+				destFolder = EnsureLegacyTypedFolderPath(TargetPST, pathFromRoot, standardKind.Value);
 				// Children inherit the typed path, so nested typed folders stay under one chain.
-				if (_destSub != null)
-					_typedParentForChildren = pathFromRoot;
+				if (destFolder != null)
+					typedParentForChildren = pathFromRoot;
 			}
 
-			if (_destSub == null)
+			if (destFolder == null)
 				return;
 
-			IList<MessageInfo> drhs = null;
+			IList<MessageInfo> contents = null;
 			if (Subfolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(Subfolder);
+				contents = GetContentsPaged(Subfolder);
 			}
-			if (drhs != null)
+			if (contents != null)
 			{
 				SetMessage("Merging Subfolder " + Subfolder.DisplayName + " within " + mirrorParent.DisplayName);
 				string bucketKey = StaticClass.SelectedFolder ?? Subfolder.DisplayName;
-				foreach (MessageInfo drh in drhs)
+				foreach (MessageInfo info in contents)
 				{
 					BumpLegacyItemSeen();
 					LegacyBucketInc(bucketKey);
 					bool cap = !Program.DemoSplitCapReached();
 					try
 					{
-						string _scKind = Subfolder.ContainerClass;
-						if (ContainerClassStartsWith(_scKind, "IPF.Contact"))
+						string containerClass = Subfolder.ContainerClass;
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							if (!cap) continue;
 							try
 							{
-								object mo = SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								object item = SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(destFolder, item, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1243,19 +1240,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiCalendar mo = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(destFolder, calendar, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1264,19 +1261,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiTask mo = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(destFolder, task, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1285,19 +1282,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiNote mo = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(destFolder, note, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1306,19 +1303,19 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_scKind, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							if (!cap) continue;
 							try
 							{
-								MapiJournal mo = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(destFolder, journal, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1327,7 +1324,7 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
@@ -1335,11 +1332,11 @@ namespace SplitTool
 							if (!cap) continue;
 							try
 							{
-								MapiMessage mo = SourcePST.ExtractMessage(drh);
-								if (TryLegacyFolderWrite(_destSub, mo, pstRel, drh))
+								MapiMessage mail = SourcePST.ExtractMessage(info);
+								if (TryLegacyFolderWrite(destFolder, mail, pstRel, info))
 								{
 									LegacyRecordSuccessfulExport();
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1348,18 +1345,17 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
-					catch (Exception eve)
+					catch (Exception ex)
 					{
-						try { mySB.AppendLine(eve.ToString()); PersistSplitScratchToDisk(); } catch { }
+						try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 					}
 				}
 			}
-			int len = Subfolder.GetSubFolders().Count;
-			if (len > 0)
+			if (Subfolder.GetSubFolders().Count > 0)
 			{
 				foreach (FolderInfo subFolder in Subfolder.GetSubFolders())
 				{
@@ -1368,7 +1364,7 @@ namespace SplitTool
 						continue;
 					if (IsIgnoreDeleted && StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 						continue;
-					SplitSubFolder(subFolder, TargetPST, SourcePST, _destSub, bucketDisplayName, _typedParentForChildren);
+					SplitSubFolder(subFolder, TargetPST, SourcePST, destFolder, bucketDisplayName, typedParentForChildren);
 				}
 			}
 		}
@@ -1489,7 +1485,7 @@ namespace SplitTool
 			{
 				// 1900 stands for "no usable date". AddPSTYear exempts it from the year-range
 				// filter.
-				normalizedYear = 1900;
+				normalizedYear = StaticClass.YearSplitUndatedBucketYear;
 				return true;
 			}
 			return false;
@@ -1503,7 +1499,7 @@ namespace SplitTool
 		{
 			// With a year range chosen, a year outside it creates no file. Later lookups by that
 			// year then return null. Year 1900 is the no-date bucket and always passes.
-			if (StaticClass.arrYear.Count > 0 && year != 1900)
+			if (StaticClass.arrYear.Count > 0 && year != StaticClass.YearSplitUndatedBucketYear)
 			{
 				if (!StaticClass.arrYear.Contains(year))
 					return;
@@ -1519,8 +1515,8 @@ namespace SplitTool
 			toPST = StaticClass.TargetLocation + "\\" + yearlabel + Guid.NewGuid().ToString().Substring(0, 3) + ".pst";
 			// One file per year. The GUID-suffixed name built above is discarded when the year
 			// already has a file.
-			var PSTName = listPst.Find(p => p.year == year);
-			if (PSTName != null)
+			var existing = listPst.Find(p => p.year == year);
+			if (existing != null)
 				return;
 			CreateFoldersPST(SourcePST, "Year", toPST);
 
@@ -1596,12 +1592,11 @@ namespace SplitTool
 					});
 				}
 				catch { }
-				long fps = foldersWrittenOK;
-				long splds = _itemSkipCount;
-				long fls = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
-				bool acc = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, fps, splds, fls, acc);
-				WriteLegacySplitReport(_legacyItemsExported, splds, fls, _legacyItemsSeen, acc, fps);
+				long skipped = _itemSkipCount;
+				long failed = foldersWriteFailed + _itemFailCount + _structuralIssueCount;
+				bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+				LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, foldersWrittenOK, skipped, failed, accountingOk);
+				WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, foldersWrittenOK);
 				ShowLegacyCompletionDialogAndMaybeOpenReport();
 				QueueReturnToOwnerForm();
 			}
@@ -1729,62 +1724,61 @@ namespace SplitTool
 				    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 					return;
 
-				IList<MessageInfo> drhs = null;
+				IList<MessageInfo> contents = null;
 				if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 				{
-					drhs = GetContentsPaged(SourceFolder);
+					contents = GetContentsPaged(SourceFolder);
 				}
-				if (drhs != null)
+				if (contents != null)
 				{
-					for (int ze = 0; ze < drhs.Count; ze++)
+					for (int i = 0; i < contents.Count; i++)
 					{
-						var drh = drhs[ze];
+						var info = contents[i];
 						if (!ContainerClassStartsWith(SourceFolder.ContainerClass, "IPF.Contact"))
 							BumpLegacyItemSeen();
-						string _yrFolderContainer = SourceFolder.ContainerClass;
+						string containerClass = SourceFolder.ContainerClass;
 						// Contact folders are left empty here (and not counted). SplitFolderYearOnlyContacts
 						// handles and counts them once all folders are done.
-						if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Contact"))
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							try
 							{
-								Predicate<PSTName> pinfoappointment = null;
-								int yearapp;
-								MapiCalendar contactitem = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(contactitem), out yearapp))
+								int year;
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromCalendar(calendar), out year))
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								LegacyBucketInc(yearapp.ToString(CultureInfo.InvariantCulture));
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 								if (!Program.DemoSplitCapReached())
 								{
-									AddPSTYear(yearapp, SourcePST);
+									AddPSTYear(year, SourcePST);
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoappointment ?? (pinfoappointment = (PSTName p) => p.year == yearapp));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, calendar, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									// Each yearly file is opened and closed around a single item,
 									// so only one target file is open at any time.
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1793,64 +1787,16 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							try
 							{
-								Predicate<PSTName> pinfotask = null;
-								int yeart;
-								MapiTask contactitem = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromTask(contactitem), out yeart))
-								{
-									_itemSkipCount++;
-									continue;
-								}
-								LegacyBucketInc(yeart.ToString(CultureInfo.InvariantCulture));
-								if (!Program.DemoSplitCapReached())
-								{
-									AddPSTYear(yeart, SourcePST);
-									PersonalStorage TargetPST = null;
-									try
-									{
-										PSTName tmpPST = listPst.Find(pinfotask ?? (pinfotask = (PSTName p) => p.year == yeart));
-										if (tmpPST == null) { _itemSkipCount++; continue; }
-										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
-
-										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
-										if (subFolder == null)
-											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
-											LegacyRecordSuccessfulExport();
-									}
-									catch (Exception exec)
-									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
-									}
-									try { TargetPST.Dispose(); } catch { }
-
-									int ct = this.count = count + 1;
-									if (ct == 1)
-										SetSubMessage(ct.ToString() + " message processed");
-									else
-										SetSubMessage(ct.ToString() + " messages processed");
-								}
-							}
-							catch (Exception exec)
-							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
-							}
-						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Notes"))
-						{
-							try
-							{
-								Predicate<PSTName> pinfonPote = null;
 								int year;
-								MapiNote contactitem = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromNote(contactitem), out year))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromTask(task), out year))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1862,23 +1808,23 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfonPote ?? (pinfonPote = (PSTName p) => p.year == year));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, task, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1887,17 +1833,16 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_yrFolderContainer, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							try
 							{
-								Predicate<PSTName> pinfoJo = null;
 								int year;
-								MapiJournal contactitem = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(contactitem), out year))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromNote(note), out year))
 								{
 									_itemSkipCount++;
 									continue;
@@ -1909,23 +1854,23 @@ namespace SplitTool
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoJo ?? (pinfoJo = (PSTName p) => p.year == year));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null) { _itemSkipCount++; continue; }
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, note, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1934,38 +1879,82 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
+							}
+						}
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
+						{
+							try
+							{
+								int year;
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (!TryNormalizeYearForSplit(TryGetYearFromJournal(journal), out year))
+								{
+									_itemSkipCount++;
+									continue;
+								}
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
+								if (!Program.DemoSplitCapReached())
+								{
+									AddPSTYear(year, SourcePST);
+									PersonalStorage TargetPST = null;
+									try
+									{
+										PSTName tmpPST = listPst.Find(p => p.year == year);
+										if (tmpPST == null) { _itemSkipCount++; continue; }
+										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
+
+										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
+										if (subFolder == null)
+											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
+										if (TryLegacyFolderWrite(subFolder, journal, pstRel, info))
+											LegacyRecordSuccessfulExport();
+									}
+									catch (Exception exec)
+									{
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
+									}
+									try { TargetPST.Dispose(); } catch { }
+
+									int ct = ++count;
+									if (ct == 1)
+										SetSubMessage(ct.ToString() + " message processed");
+									else
+										SetSubMessage(ct.ToString() + " messages processed");
+								}
+							}
+							catch (Exception exec)
+							{
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
 						{
 							try
 							{
-								Predicate<PSTName> pinfoMail = null;
-								Predicate<PSTName> pinfoMail2 = null;
-								int Year;
-								MapiMessage contactitem = SourcePST.ExtractMessage(drh);
-								if (contactitem == null)
+								int year;
+								MapiMessage mail = SourcePST.ExtractMessage(info);
+								if (mail == null)
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								if (!TryNormalizeYearForSplit(TryGetYearFromMail(contactitem), out Year))
+								if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out year))
 								{
 									_itemSkipCount++;
 									continue;
 								}
-								LegacyBucketInc(Year.ToString(CultureInfo.InvariantCulture));
+								LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 								if (!Program.DemoSplitCapReached())
 								{
 									PersonalStorage TargetPST = null;
 									try
 									{
-										PSTName tmpPST = listPst.Find(pinfoMail ?? (pinfoMail = (PSTName p) => p.year == Year));
+										PSTName tmpPST = listPst.Find(p => p.year == year);
 										if (tmpPST == null)
 										{
-											AddPSTYear(Year, SourcePST);
-											tmpPST = listPst.Find(pinfoMail2 ?? (pinfoMail2 = (PSTName p) => p.year == Year));
+											AddPSTYear(year, SourcePST);
+											tmpPST = listPst.Find(p => p.year == year);
 										}
 										// Null here means AddPSTYear rejected the year as outside
 										// the chosen range, so the item is counted as skipped.
@@ -1979,16 +1968,16 @@ namespace SplitTool
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, mail, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearTarget", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST.Dispose(); } catch { }
 
-									int ct = this.count = count + 1;
+									int ct = ++count;
 									if (ct == 1)
 										SetSubMessage(ct.ToString() + " message processed");
 									else
@@ -1997,13 +1986,12 @@ namespace SplitTool
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 					}
 				}
-				int len = SourceFolder.GetSubFolders().Count;
-				if (len > 0)
+				if (SourceFolder.GetSubFolders().Count > 0)
 				{
 					foreach (FolderInfo subFolder in SourceFolder.GetSubFolders())
 					{
@@ -2013,16 +2001,16 @@ namespace SplitTool
 						if (IsIgnoreDeletedYear &&
 						    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 							continue;
-						// arrYear carries the path segments of the child about to be split.
+						// subfolderPath carries the path segments of the child about to be split.
 						// SplitSubFolderYear rebuilds that chain under the root of each yearly
 						// file. It must be refilled right before every recursive call, because the
 						// call overwrites it for its own children.
-						arrYear.Clear();
+						subfolderPath.Clear();
 						// Element 0 of the split path is dropped, so the chain starts one level
 						// below whatever RetrieveFullPath puts first.
-						string[] arrslist = subFolder.RetrieveFullPath().Split('\\');
-						for (int zet = 1; zet < arrslist.Length; zet++)
-							arrYear.Add(arrslist[zet].Trim());
+						string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
+						for (int i = 1; i < pathParts.Length; i++)
+							subfolderPath.Add(pathParts[i].Trim());
 						SplitSubFolderYear(subFolder, SourcePST);
 					}
 				}
@@ -2048,55 +2036,53 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			int Year = 0;
-			IList<MessageInfo> drhs = null;
+			int year = 0;
+			IList<MessageInfo> contents = null;
 			if (Subfolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(Subfolder);
+				contents = GetContentsPaged(Subfolder);
 			}
 			SetMessage("Merging Subfolder " + Subfolder.DisplayName);
-			if (drhs != null)
+			if (contents != null)
 			{
-				foreach (MessageInfo drh in drhs)
+				foreach (MessageInfo info in contents)
 				{
 					BumpLegacyItemSeen();
-					Year = 0;
-					MapiMessage contactitem = null;
+					year = 0;
+					MapiMessage mail = null;
 					try
 					{
-						contactitem = SourcePST.ExtractMessage(drh);
-						if (contactitem == null)
+						mail = SourcePST.ExtractMessage(info);
+						if (mail == null)
 						{
 							_itemSkipCount++;
 							continue;
 						}
 						int y;
-						if (!TryNormalizeYearForSplit(TryGetYearFromMail(contactitem), out y))
+						if (!TryNormalizeYearForSplit(TryGetYearFromMail(mail), out y))
 						{
 							_itemSkipCount++;
 							continue;
 						}
-						Year = y;
+						year = y;
 					}
 					catch (Exception exec)
 					{
-						RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+						RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 						continue;
 					}
 
-					if (Year > 0)
-						LegacyBucketInc(Year.ToString(CultureInfo.InvariantCulture));
+					if (year > 0)
+						LegacyBucketInc(year.ToString(CultureInfo.InvariantCulture));
 					if (Program.DemoSplitCapReached()) continue;
 					PersonalStorage TargetPST = null;
 					try
 					{
-						Predicate<PSTName> pinfoMailsub = null;
-						Predicate<PSTName> pinfoMail2Subsub = null;
-						PSTName tmpPST = listPst.Find(pinfoMailsub ?? (pinfoMailsub = (PSTName p) => p.year == Year));
+						PSTName tmpPST = listPst.Find(p => p.year == year);
 						if (tmpPST == null)
 						{
-							AddPSTYear(Year, SourcePST);
-							tmpPST = listPst.Find(pinfoMail2Subsub ?? (pinfoMail2Subsub = (PSTName p) => p.year == Year));
+							AddPSTYear(year, SourcePST);
+							tmpPST = listPst.Find(p => p.year == year);
 						}
 						if (tmpPST == null)
 						{
@@ -2107,92 +2093,92 @@ namespace SplitTool
 
 						// The first segment becomes a root folder of the yearly file, and each
 						// later segment is found or created beneath the previous one.
-						FolderInfo parentFolder = TargetPST.RootFolder.GetSubFolder(arrYear[0].ToString());
+						FolderInfo parentFolder = TargetPST.RootFolder.GetSubFolder(subfolderPath[0].ToString());
 						if (parentFolder == null)
-							parentFolder = TargetPST.RootFolder.AddSubFolder(arrYear[0].ToString());
-						for (int ty = 1; ty < arrYear.Count; ty++)
+							parentFolder = TargetPST.RootFolder.AddSubFolder(subfolderPath[0].ToString());
+						for (int i = 1; i < subfolderPath.Count; i++)
 						{
-							if (parentFolder.GetSubFolder(arrYear[ty].ToString()) == null)
-								parentFolder = parentFolder.AddSubFolder(arrYear[ty].ToString());
+							if (parentFolder.GetSubFolder(subfolderPath[i].ToString()) == null)
+								parentFolder = parentFolder.AddSubFolder(subfolderPath[i].ToString());
 							else
-								parentFolder = parentFolder.GetSubFolder(arrYear[ty].ToString());
+								parentFolder = parentFolder.GetSubFolder(subfolderPath[i].ToString());
 						}
 
-						string _sfYvar = Subfolder.ContainerClass;
-						if (ContainerClassStartsWith(_sfYvar, "IPF.Contact"))
+						string containerClass = Subfolder.ContainerClass;
+						if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 						{
 							try
 							{
-								MapiContact temp = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiContact contact = (MapiContact)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, contact, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Appointment"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Appointment"))
 						{
 							try
 							{
-								MapiCalendar temp = (MapiCalendar)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiCalendar calendar = (MapiCalendar)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, calendar, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Task"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Task"))
 						{
 							try
 							{
-								MapiTask temp = (MapiTask)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiTask task = (MapiTask)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, task, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Notes"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Notes"))
 						{
 							try
 							{
-								MapiNote temp = (MapiNote)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiNote note = (MapiNote)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, note, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
-						else if (ContainerClassStartsWith(_sfYvar, "IPF.Journal"))
+						else if (ContainerClassStartsWith(containerClass, "IPF.Journal"))
 						{
 							try
 							{
-								MapiJournal temp = (MapiJournal)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
-								if (TryLegacyFolderWrite(parentFolder, temp, pstRel, drh))
+								MapiJournal journal = (MapiJournal)SourcePST.ExtractMessage(info).ToMapiMessageItem();
+								if (TryLegacyFolderWrite(parentFolder, journal, pstRel, info))
 									LegacyRecordSuccessfulExport();
 							}
 							catch (Exception exec)
 							{
-								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(drh));
+								RecordItemFailure(exec, "Extract", pstRel, LegacyFormatEntryId(info));
 							}
 						}
 						else
 						{
-							if (TryLegacyFolderWrite(parentFolder, contactitem, pstRel, drh))
+							if (TryLegacyFolderWrite(parentFolder, mail, pstRel, info))
 								LegacyRecordSuccessfulExport();
 						}
 					}
-					catch (Exception eve)
+					catch (Exception ex)
 					{
-						RecordItemFailure(eve, "YearTarget", pstRel, LegacyFormatEntryId(drh));
+						RecordItemFailure(ex, "YearTarget", pstRel, LegacyFormatEntryId(info));
 					}
 					try
 					{
@@ -2202,7 +2188,7 @@ namespace SplitTool
 
 					try
 					{
-						int ct = this.count = count + 1;
+						int ct = ++count;
 						if (ct == 1)
 							SetSubMessage(ct.ToString() + " message processed");
 						else
@@ -2215,8 +2201,7 @@ namespace SplitTool
 				}
 			}
 
-			int len = Subfolder.GetSubFolders().Count;
-			if (len > 0)
+			if (Subfolder.GetSubFolders().Count > 0)
 			{
 				foreach (FolderInfo subFolder in Subfolder.GetSubFolders())
 				{
@@ -2226,10 +2211,10 @@ namespace SplitTool
 					if (IsIgnoreDeletedYear &&
 					    StaticClass.LegacyPathLooksLikeDeletedItems(subRel))
 						continue;
-					arrYear.Clear();
-					string[] arrslist = subFolder.RetrieveFullPath().Split('\\');
-					for (int z = 1; z < arrslist.Length; z++)
-						arrYear.Add(arrslist[z].Trim());
+					subfolderPath.Clear();
+					string[] pathParts = subFolder.RetrieveFullPath().Split('\\');
+					for (int i = 1; i < pathParts.Length; i++)
+						subfolderPath.Add(pathParts[i].Trim());
 					SplitSubFolderYear(subFolder, SourcePST);
 				}
 			}
@@ -2261,23 +2246,23 @@ namespace SplitTool
 			    StaticClass.LegacyPathLooksLikeDeletedItems(pstRel))
 				return;
 
-			IList<MessageInfo> drhs = null;
+			IList<MessageInfo> contents = null;
 			if (SourceFolder.ContentCount > 0 && exportItemsInThisFolder)
 			{
-				drhs = GetContentsPaged(SourceFolder);
+				contents = GetContentsPaged(SourceFolder);
 			}
-			if (drhs != null)
+			if (contents != null)
 			{
-				for (int px = 0; px < drhs.Count; px++)
+				for (int i = 0; i < contents.Count; i++)
 				{
-					var drh = drhs[px];
+					var info = contents[i];
 					BumpLegacyItemSeen();
-					string _cntCont = SourceFolder.ContainerClass;
-					if (ContainerClassStartsWith(_cntCont, "IPF.Contact"))
+					string containerClass = SourceFolder.ContainerClass;
+					if (ContainerClassStartsWith(containerClass, "IPF.Contact"))
 					{
 						try
 						{
-							MapiContact contactitem = (MapiContact)SourcePST.ExtractMessage(drh).ToMapiMessageItem();
+							MapiContact contact = (MapiContact)SourcePST.ExtractMessage(info).ToMapiMessageItem();
 
 							// Latest: a single target PST, the one for MAXYEAR.
 							if (StaticClass.ContactsAddedType == "Latest")
@@ -2299,19 +2284,19 @@ namespace SplitTool
 									{
 										// MAXYEAR is the highest year accepted by AddPSTYear, so
 										// "Latest" writes only to that year's file.
-										PSTName tmpPST = listPst.Find((PSTName p) => p.year == MAXYEAR);
+										PSTName tmpPST = listPst.Find(p => p.year == MAXYEAR);
 										TargetPST = PersonalStorage.FromFile(tmpPST.FileName);
 
 										FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 										if (subFolder == null)
 											subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-										if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+										if (TryLegacyFolderWrite(subFolder, contact, pstRel, info))
 											LegacyRecordSuccessfulExport();
 									}
 								}
 								catch (Exception exec)
 								{
-									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
+									RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(info));
 								}
 								try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 							}
@@ -2323,9 +2308,9 @@ namespace SplitTool
 									// Files for the whole range are created only when no yearly
 									// file exists yet. Otherwise contacts are copied into each
 									// file already created.
-									for (int yApp2 = StaticClass.StartYear; yApp2 <= StaticClass.EndYear; yApp2++)
+									for (int year = StaticClass.StartYear; year <= StaticClass.EndYear; year++)
 									{
-										AddPSTYear(yApp2, SourcePST);
+										AddPSTYear(year, SourcePST);
 									}
 								}
 
@@ -2342,20 +2327,20 @@ namespace SplitTool
 											FolderInfo subFolder = TargetPST.RootFolder.GetSubFolder(SourceFolder.DisplayName);
 											if (subFolder == null)
 												subFolder = TargetPST.RootFolder.AddSubFolder(SourceFolder.DisplayName);
-											if (TryLegacyFolderWrite(subFolder, contactitem, pstRel, drh))
+											if (TryLegacyFolderWrite(subFolder, contact, pstRel, info))
 												LegacyRecordSuccessfulExport();
 										}
 									}
 									catch (Exception exec)
 									{
-										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(drh));
+										RecordItemFailure(exec, "YearContacts", pstRel, LegacyFormatEntryId(info));
 									}
 									try { TargetPST?.Dispose(); } catch (Exception exe) { try { mySB.AppendLine(exe.ToString()); PersistSplitScratchToDisk(); } catch { } }
 								}
 							}
 
 							// Counted once per contact, however many yearly files received it.
-							int ct = this.count = count + 1;
+							int ct = ++count;
 							if (ct == 1)
 								SetSubMessage(ct.ToString() + " message processed");
 							else
@@ -2389,9 +2374,9 @@ namespace SplitTool
 						progressBar2.Visible = false;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2411,9 +2396,9 @@ namespace SplitTool
 					lblMessage.Text = Text;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2433,9 +2418,9 @@ namespace SplitTool
 					lblSubMessage.Text = Text;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2456,9 +2441,9 @@ namespace SplitTool
 					listBox1.Items.Add(Text);
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2469,11 +2454,10 @@ namespace SplitTool
 			try
 			{
 				// Splits on backslash only. A path without one is returned whole.
-				int len = path.LastIndexOf("\\");
-				if (len == -1)
+				int lastSlash = path.LastIndexOf("\\");
+				if (lastSlash == -1)
 					return path;
-				string SourceFile = path.Substring(len + 1, path.Length - len - 1);
-				return SourceFile;
+				return path.Substring(lastSlash + 1, path.Length - lastSlash - 1);
 			}
 			catch (Exception exe)
 			{
@@ -2530,9 +2514,9 @@ namespace SplitTool
 					TargetPSTGlobal = null;
 				}
 			}
-			catch (Exception eefl)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eefl.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 			try
 			{
@@ -2550,9 +2534,9 @@ namespace SplitTool
 				// scratch log.
 				TargetPSTGlobal = PersonalStorage.Create(to, FileFormatVersion.Unicode);
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2569,9 +2553,9 @@ namespace SplitTool
 					}
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2667,9 +2651,9 @@ namespace SplitTool
 				}
 				messageCount++;
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2683,9 +2667,9 @@ namespace SplitTool
 				Program.outputDirectory = folderBrowserDialog1.SelectedPath;
 				this.OutputLocationLogs = folderBrowserDialog1.SelectedPath;
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2704,12 +2688,12 @@ namespace SplitTool
 					lblList.Location = new Point(13, 209);
 					listBox1.Height = 251;
 					listBox1.Location = new Point(13, 232);
-					long si = StaticClass.SplitFileSize;
-					si = si / 1024;
-					si = si / 1024;
+					long size = StaticClass.SplitFileSize;
+					size = size / 1024;
+					size = size / 1024;
 					// Whole megabytes only, so 1.5 MB shows as 1.
-					int sii = Convert.ToInt32(si);
-					lblMess.Text = "Multiple PST files will get created of " + sii.ToString() + " MB size at the selected location";
+					int sizeMb = Convert.ToInt32(size);
+					lblMess.Text = "Multiple PST files will get created of " + sizeMb.ToString() + " MB size at the selected location";
 				}
 				else if (StaticClass.SplitType == "Folder")
 				{
@@ -2827,9 +2811,9 @@ namespace SplitTool
 						lblMess.Text = (lblMess.Text ?? string.Empty).TrimEnd() + Environment.NewLine + Environment.NewLine + trialTail;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2877,9 +2861,9 @@ namespace SplitTool
 						lblMess.Text = (lblMess.Text ?? string.Empty).TrimEnd() + Environment.NewLine + Environment.NewLine + trialTail;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -2928,9 +2912,9 @@ namespace SplitTool
 					}
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
@@ -3092,7 +3076,7 @@ namespace SplitTool
 			if (string.IsNullOrWhiteSpace(StaticClass.TargetLocation))
 				return;
 			// A null accounting flag is reported as consistent.
-			bool acc = itemAccountingConsistent ?? true;
+			bool accountingOk = itemAccountingConsistent ?? true;
 			SplitReportWriter.PreflightValidationSummary vs = null;
 			if (SplitValidationSnapshot.HasData)
 			{
@@ -3119,7 +3103,7 @@ namespace SplitTool
 				Failed = failed,
 				Buckets = buckets,
 				ItemsTraversed = itemsSeen,
-				ItemAccountingConsistent = acc,
+				ItemAccountingConsistent = accountingOk,
 				PreflightValidation = vs,
 				SummaryItemsSeen = itemsSeen,
 				SummaryItemsExported = itemsExported,
@@ -3196,22 +3180,22 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(folder);
+								IList<MessageInfo> contents = GetContentsPaged(folder);
 								// Typed items from any source folder go into one root-level folder
 								// of that kind in the current part.
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
-								foreach (MessageInfo drh in drhh)
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									// After the cap, the loop keeps running only to count seen
 									// items and buckets.
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask contactitem = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(task);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3226,18 +3210,18 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> ddhh = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
-								foreach (MessageInfo drh in ddhh)
+								IList<MessageInfo> contents = GetContentsPaged(folder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote contactitem = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(note);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3252,18 +3236,18 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> kl = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
-								foreach (MessageInfo drh in kl)
+								IList<MessageInfo> contents = GetContentsPaged(folder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal contactitem = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(journal);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3278,19 +3262,19 @@ namespace SplitTool
 						{
 							if (folder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(folder);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
+								IList<MessageInfo> contents = GetContentsPaged(folder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
 									LegacyBucketIncForCurrentSplit(folder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(folder, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
+									RotateSizePartIfNeeded(folder, ref typedFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar contactitem = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(calendar);
 										BumpProcessedAndShow(folder.DisplayName);
 									}
 									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", folder.DisplayName); }
@@ -3304,30 +3288,28 @@ namespace SplitTool
 					{
 						try
 						{
-							FolderInfo MainTaskFolder = folder;
 							// Recorded as the context for errors raised in ProcessSubFolders.
 							this.folderInUse = folder.DisplayName;
-							int contentCount;
-							contentCount = folder.ContentCount;
+							int contentCount = folder.ContentCount;
 							// The mirror made here is reused below as the parent for subfolders.
 							IPMsubtree = EnsureMirroredFolderInCurrentOutput(folder);
 							if (contentCount > 0 && exportItemsInThisFolder)
 							{
 								try
 								{
-									IList<MessageInfo> drhh = null;
+									IList<MessageInfo> contents = null;
 									try
 									{
-										drhh = GetContentsPaged(folder);
+										contents = GetContentsPaged(folder);
 									}
-									catch (Exception exeU)
+									catch (Exception ex)
 									{
-										RecordItemFailure(exeU, "CreatePST-GetContents", folder.DisplayName);
+										RecordItemFailure(ex, "CreatePST-GetContents", folder.DisplayName);
 									}
 
-									if (drhh != null)
+									if (contents != null)
 									{
-										foreach (MessageInfo drh in drhh)
+										foreach (MessageInfo info in contents)
 										{
 											BumpLegacyItemSeen();
 											LegacyBucketIncForCurrentSplit(folder.DisplayName);
@@ -3339,19 +3321,19 @@ namespace SplitTool
 												{
 													try
 													{
-														MapiMessage contactitem = Frompst.ExtractMessage(drh);
-														IPMsubtree.AddMessage(contactitem);
+														MapiMessage mail = Frompst.ExtractMessage(info);
+														IPMsubtree.AddMessage(mail);
 														BumpProcessedAndShow(folder.DisplayName);
 													}
-													catch (Exception eweq)
+													catch (Exception ex)
 													{
-														RecordItemFailure(eweq, "CreatePST-item", folder.DisplayName);
+														RecordItemFailure(ex, "CreatePST-item", folder.DisplayName);
 													}
 												}
 											}
-											catch (Exception eee)
+											catch (Exception ex)
 											{
-												RecordItemFailure(eee, "CreatePST-itemLoop", folder.DisplayName);
+												RecordItemFailure(ex, "CreatePST-itemLoop", folder.DisplayName);
 											}
 										}
 									}
@@ -3362,9 +3344,9 @@ namespace SplitTool
 								}
 							}
 						}
-						catch (Exception exePrim)
+						catch (Exception ex)
 						{
-							RecordItemFailure(exePrim, "CreatePST-ElseRegion", folder.DisplayName);
+							RecordItemFailure(ex, "CreatePST-ElseRegion", folder.DisplayName);
 						}
 					}
 					if (folder.GetSubFolders().Count > 0)
@@ -3375,9 +3357,9 @@ namespace SplitTool
 								IPMsubtree = EnsureMirroredFolderInCurrentOutput(folder);
 							ProcessSubFolders(folder.GetSubFolders(), IPMsubtree);
 						}
-						catch (Exception exee)
+						catch (Exception ex)
 						{
-							RecordStructuralFailure(exee, "CreatePST-ProcessSubFolders", folder.DisplayName);
+							RecordStructuralFailure(ex, "CreatePST-ProcessSubFolders", folder.DisplayName);
 						}
 					}
 				}
@@ -3394,7 +3376,7 @@ namespace SplitTool
 						SessionLog.CompleteSession(new SessionSummary
 						{
 							Success = true,
-							Processed = (long)incrTOTAL,
+							Processed = incrTOTAL,
 							Failed = _itemFailCount + _structuralIssueCount,
 							Skipped = _itemSkipCount,
 							ItemsSeen = _legacyItemsSeen,
@@ -3403,11 +3385,11 @@ namespace SplitTool
 						});
 					}
 					catch { }
-					long spd = _itemSkipCount;
-					long fld = _itemFailCount + _structuralIssueCount;
-					bool accC = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
-					LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, null, spd, fld, accC);
-					WriteLegacySplitReport(_legacyItemsExported, spd, fld, _legacyItemsSeen, accC, null);
+					long skipped = _itemSkipCount;
+					long failed = _itemFailCount + _structuralIssueCount;
+					bool accountingOk = _legacyItemsSeen == _legacyItemsExported + _itemFailCount + _itemSkipCount;
+					LogLegacyIntegrity(_legacyItemsSeen, _legacyItemsExported, null, skipped, failed, accountingOk);
+					WriteLegacySplitReport(_legacyItemsExported, skipped, failed, _legacyItemsSeen, accountingOk, null);
 					ShowLegacyCompletionDialogAndMaybeOpenReport();
 					QueueReturnToOwnerForm();
 
@@ -3422,7 +3404,7 @@ namespace SplitTool
 						SessionLog.CompleteSession(new SessionSummary
 						{
 							Success = false,
-							Processed = (long)incrTOTAL,
+							Processed = incrTOTAL,
 							Failed = _itemFailCount + _structuralIssueCount + 1L,
 							Skipped = _itemSkipCount,
 							ErrorSummary = exe.Message,
@@ -3434,22 +3416,22 @@ namespace SplitTool
 					catch { }
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 				try { Frompst?.Dispose(); } catch { }
 				try { Topst?.Dispose(); } catch { }
 				try
 				{
-					SessionLog.Error("Size split failed.", eef, "SplitComplete");
+					SessionLog.Error("Size split failed.", ex, "SplitComplete");
 					if (mySB != null && mySB.Length > 0) SessionLog.WriteDetailAndNote(mySB.ToString());
 					SessionLog.CompleteSession(new SessionSummary
 					{
 						Success = false,
-						Processed = (long)incrTOTAL,
+						Processed = incrTOTAL,
 						Failed = _itemFailCount + _structuralIssueCount + 1L,
 						Skipped = _itemSkipCount,
-						ErrorSummary = eef.Message,
+						ErrorSummary = ex.Message,
 						ItemsSeen = _legacyItemsSeen,
 						ItemsExported = _legacyItemsExported,
 						FoldersProcessed = null
@@ -3538,15 +3520,15 @@ namespace SplitTool
 			}
 			try
 			{
-				for (int kf = 0; kf < FromFolder.Count; kf++)
+				for (int i = 0; i < FromFolder.Count; i++)
 				{
-					var ccc = FromFolder[kf];
-					if (ccc == null)
+					var subFolder = FromFolder[i];
+					if (subFolder == null)
 						continue;
-					FolderInfo IpmSubTreeSub1 = null;
+					FolderInfo targetFolder = null;
 					try
 					{
-						string dispName = ccc.DisplayName ?? string.Empty;
+						string dispName = subFolder.DisplayName ?? string.Empty;
 						if (string.IsNullOrEmpty(dispName))
 						{
 							RecordStructuralFailure(new InvalidOperationException("Source subfolder has no display name."), "ProcessSubFolders-NoName", folderInUse ?? string.Empty);
@@ -3555,27 +3537,27 @@ namespace SplitTool
 						// Title-cased like EnsureMirroredFolderInCurrentOutput, so a rebuild after
 						// rotation resolves to the same folder names.
 						string pstLeafName = ToTitleCase(dispName);
-						IpmSubTreeSub1 = ToFolder.GetSubFolder(pstLeafName);
-						if (IpmSubTreeSub1 == null)
-							IpmSubTreeSub1 = ToFolder.AddSubFolder(pstLeafName);
+						targetFolder = ToFolder.GetSubFolder(pstLeafName);
+						if (targetFolder == null)
+							targetFolder = ToFolder.AddSubFolder(pstLeafName);
 					}
 					catch (Exception subEx)
 					{
-						RecordStructuralFailure(subEx, "ProcessSubFolders-ResolveTarget", ccc.DisplayName ?? string.Empty);
+						RecordStructuralFailure(subEx, "ProcessSubFolders-ResolveTarget", subFolder.DisplayName ?? string.Empty);
 						// Falls back to the full-path mirror when the direct child could not be
 						// resolved. Without either, the folder and its subtree are skipped.
-						IpmSubTreeSub1 = EnsureMirroredFolderInCurrentOutput(ccc);
-						if (IpmSubTreeSub1 == null)
+						targetFolder = EnsureMirroredFolderInCurrentOutput(subFolder);
+						if (targetFolder == null)
 						{
 							continue;
 						}
 					}
-					if (ccc.DisplayName != null && ccc.DisplayName.ToLower().Contains("shortcuts"))
+					if (subFolder.DisplayName != null && subFolder.DisplayName.ToLower().Contains("shortcuts"))
 					{
 						continue;
 					}
 
-					string pstRel = StaticClass.GetPstRelativePath(ccc);
+					string pstRel = StaticClass.GetPstRelativePath(subFolder);
 					bool hasFolderSelection =
 						StaticClass.RestrictSplitToSelectedFolders &&
 						StaticClass.IncludedFolderPaths != null &&
@@ -3589,203 +3571,203 @@ namespace SplitTool
 					bool exportItemsInThisFolder = !hasFolderSelection ||
 						StaticClass.ShouldExportFolderContents(pstRel);
 
-					if (ccc.ContainerClass == "IPF.Task")
+					if (subFolder.ContainerClass == "IPF.Task")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Tasks, "Tasks");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Tasks, "Tasks");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Tasks, "Tasks");
 									try
 									{
-										MapiTask contactitem = (MapiTask)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
-										BumpProcessedAndShow(ccc.DisplayName);
+										MapiTask task = (MapiTask)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(task);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-TaskRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-TaskRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Notes")
+					else if (subFolder.ContainerClass == "IPF.Notes")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Notes, "Notes");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Notes, "Notes");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Notes, "Notes");
 									try
 									{
-										MapiNote contactitem = (MapiNote)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
-										BumpProcessedAndShow(ccc.DisplayName);
+										MapiNote note = (MapiNote)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(note);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-NotesRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-NotesRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Journal")
+					else if (subFolder.ContainerClass == "IPF.Journal")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Journal, "Journal");
 
-								foreach (MessageInfo drh in drhh)
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Journal, "Journal");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Journal, "Journal");
 									try
 									{
-										MapiJournal contactitem = (MapiJournal)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
-										BumpProcessedAndShow(ccc.DisplayName);
+										MapiJournal journal = (MapiJournal)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(journal);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-JournalRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-JournalRegion", subFolder.DisplayName); }
 					}
-					else if (ccc.ContainerClass == "IPF.Appointment")
+					else if (subFolder.ContainerClass == "IPF.Appointment")
 					{
 						try
 						{
-							if (ccc.ContentCount > 0 && exportItemsInThisFolder)
+							if (subFolder.ContentCount > 0 && exportItemsInThisFolder)
 							{
-								IList<MessageInfo> drhh = GetContentsPaged(ccc);
-								FolderInfo MainTaskFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
-								foreach (MessageInfo drh in drhh)
+								IList<MessageInfo> contents = GetContentsPaged(subFolder);
+								FolderInfo typedFolder = EnsureSpecialFolderInCurrentOutput(StandardIpmFolder.Appointments, "Calendar");
+								foreach (MessageInfo info in contents)
 								{
 									BumpLegacyItemSeen();
-									LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+									LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 									if (Program.DemoSplitCapReached()) continue;
-									RotateSizePartIfNeeded(ccc, ref MainTaskFolder, StandardIpmFolder.Appointments, "Calendar");
+									RotateSizePartIfNeeded(subFolder, ref typedFolder, StandardIpmFolder.Appointments, "Calendar");
 									try
 									{
-										MapiCalendar contactitem = (MapiCalendar)Frompst.ExtractMessage(drh).ToMapiMessageItem();
-										MainTaskFolder.AddMapiMessageItem(contactitem);
-										BumpProcessedAndShow(ccc.DisplayName);
+										MapiCalendar calendar = (MapiCalendar)Frompst.ExtractMessage(info).ToMapiMessageItem();
+										typedFolder.AddMapiMessageItem(calendar);
+										BumpProcessedAndShow(subFolder.DisplayName);
 									}
-									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", ccc.DisplayName); }
+									catch (Exception exec) { RecordItemFailure(exec, "CreatePST-item", subFolder.DisplayName); }
 								}
 							}
 						}
-						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-AppointmentRegion", ccc.DisplayName); }
+						catch (Exception exec) { RecordItemFailure(exec, "ProcessSubFolders-AppointmentRegion", subFolder.DisplayName); }
 					}
 					else
 					{
 						try
 						{
-							int contentCount = ccc.ContentCount;
+							int contentCount = subFolder.ContentCount;
 							if (contentCount > 0 && exportItemsInThisFolder)
 							{
 								try
 								{
-									IList<MessageInfo> drhh = null;
+									IList<MessageInfo> contents = null;
 									try
 									{
-										drhh = GetContentsPaged(ccc);
+										contents = GetContentsPaged(subFolder);
 									}
-									catch (Exception exeU)
+									catch (Exception ex)
 									{
-										RecordItemFailure(exeU, "CreatePST-GetContents", ccc.DisplayName);
+										RecordItemFailure(ex, "CreatePST-GetContents", subFolder.DisplayName);
 									}
 
-									if (drhh != null)
+									if (contents != null)
 									{
-										foreach (MessageInfo drh in drhh)
+										foreach (MessageInfo info in contents)
 										{
 											BumpLegacyItemSeen();
-											LegacyBucketIncForCurrentSplit(ccc.DisplayName);
+											LegacyBucketIncForCurrentSplit(subFolder.DisplayName);
 											if (Program.DemoSplitCapReached()) continue;
-											RotateSizePartIfNeeded(ccc, ref IpmSubTreeSub1, null, null);
+											RotateSizePartIfNeeded(subFolder, ref targetFolder, null, null);
 											try
 											{
-												if (IpmSubTreeSub1 == null)
+												if (targetFolder == null)
 												{
 													// Defensive: rotation/rebuild paths should keep this non-null.
-													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", ccc.DisplayName);
+													RecordStructuralFailure(new InvalidOperationException("Target folder is null after size rotation."), "ProcessSubFolders-NullTarget", subFolder.DisplayName);
 													continue;
 												}
-												MapiMessage contactitem = Frompst.ExtractMessage(drh);
+												MapiMessage mail = Frompst.ExtractMessage(info);
 												// A null extraction counts as skipped, not failed.
-												if (contactitem == null)
+												if (mail == null)
 												{
 													_itemSkipCount++;
 													continue;
 												}
-												IpmSubTreeSub1.AddMessage(contactitem);
-												BumpProcessedAndShow(ccc.DisplayName);
+												targetFolder.AddMessage(mail);
+												BumpProcessedAndShow(subFolder.DisplayName);
 											}
-											catch (Exception eew)
+											catch (Exception ex)
 											{
-												RecordItemFailure(eew, "CreatePST-item", ccc.DisplayName);
+												RecordItemFailure(ex, "CreatePST-item", subFolder.DisplayName);
 											}
 										}
 									}
 								}
-								catch (Exception eee)
+								catch (Exception ex)
 								{
-									RecordItemFailure(eee, "ProcessSubFolders-ElseBlock", ccc.DisplayName);
+									RecordItemFailure(ex, "ProcessSubFolders-ElseBlock", subFolder.DisplayName);
 								}
 							}
 						}
-						catch (Exception eea)
+						catch (Exception ex)
 						{
-							RecordItemFailure(eea, "ProcessSubFolders-ElseRegion", ccc.DisplayName);
+							RecordItemFailure(ex, "ProcessSubFolders-ElseRegion", subFolder.DisplayName);
 						}
 					}
 					FolderInfoCollection deeper = null;
 					try
 					{
-						deeper = ccc.GetSubFolders();
+						deeper = subFolder.GetSubFolders();
 					}
-					catch (Exception subPulEx)
+					catch (Exception ex)
 					{
-						RecordStructuralFailure(subPulEx, "ProcessSubFolders-GetSubFolders", ccc.DisplayName ?? string.Empty);
+						RecordStructuralFailure(ex, "ProcessSubFolders-GetSubFolders", subFolder.DisplayName ?? string.Empty);
 					}
 					// Recursion needs a resolved target; subfolders of an unresolved folder are
 					// not visited.
-					if (deeper != null && deeper.Count > 0 && IpmSubTreeSub1 != null)
+					if (deeper != null && deeper.Count > 0 && targetFolder != null)
 					{
 						try
 						{
-							ProcessSubFolders(deeper, IpmSubTreeSub1);
+							ProcessSubFolders(deeper, targetFolder);
 						}
-						catch (Exception exesub)
+						catch (Exception ex)
 						{
-							RecordStructuralFailure(exesub, "ProcessSubFolders-Recurse", ccc.DisplayName ?? string.Empty);
+							RecordStructuralFailure(ex, "ProcessSubFolders-Recurse", subFolder.DisplayName ?? string.Empty);
 						}
 					}
 				}
 			}
-			catch (Exception erer)
+			catch (Exception ex)
 			{
-				RecordStructuralFailure(erer, "ProcessSubFolders-Top", folderInUse ?? string.Empty);
+				RecordStructuralFailure(ex, "ProcessSubFolders-Top", folderInUse ?? string.Empty);
 			}
 		}
 
@@ -3805,9 +3787,9 @@ namespace SplitTool
 					lblMessage.Text = Mess;
 				}
 			}
-			catch (Exception eef)
+			catch (Exception ex)
 			{
-				try { mySB.AppendLine(eef.ToString()); PersistSplitScratchToDisk(); } catch { }
+				try { mySB.AppendLine(ex.ToString()); PersistSplitScratchToDisk(); } catch { }
 			}
 		}
 
